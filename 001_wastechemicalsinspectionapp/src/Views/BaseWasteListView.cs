@@ -1,0 +1,22 @@
+using Xamarin.Forms;
+using waste.chemicals.inspection.app.Models;
+using waste.chemicals.inspection.app.ViewModels;
+using waste.chemicals.inspection.app.Controls;
+using Plugin.Iconize;
+using waste.chemicals.inspection.app.Converters.FontImage;
+using waste.chemicals.inspection.app.Enums;
+using System.Runtime.CompilerServices;
+
+namespace waste.chemicals.inspection.app.Views
+{
+    /// <summary>
+    /// Fixes the detail page's view model type to WasteListViewModel, so WasteListView can set
+    /// ViewModel.Data before being pushed.
+    /// </summary>
+    public class BaseWasteListView : GenericContentPage<WasteListViewModel>
+    {
+        public BaseWasteListView()
+        {
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using CarouselView.FormsPlugin.Abstractions;
+using waste.chemicals.inspection.app.Controls;
+using waste.chemicals.inspection.app.Tools;
+using waste.chemicals.inspection.app.ViewModels;
+using Xamarin.Forms;
+
+namespace waste.chemicals.inspection.app.Views
+{
+    public partial class DataFlowItemView : ContentPage
+    {
+        public DataFlowItemView()
+        {
+            InitializeComponent();
+        }
+
+        void OnDoubleTapped(object sender, EventArgs e)
+        {
+            var uri = ((CustomImage)sender).Tag.ToString();
+            // Throws InvalidCastException if the page's binding context is not a
+            // DocumentListViewModel; the caption shown full screen comes from the page, not the
+            // tapped photo.
+            var vm = (DocumentListViewModel)BindingContext;
+            var imgVm = new ImageViewModel { Source = uri, Title = vm.Title, Description = vm.Description};
+            var imgView = new ImageView(imgVm);
+
+            // The push is not awaited, so the handler returns before the modal page is shown.
+            Navigation.PushModalAsync(imgView);
+        }
+
+        object LoadImageItemTemplate()
+        {
+            var layout = new StackLayout();
+
+            var description = new Label
+            {
+                FontAttributes = FontAttributes.Italic,
+                FontSize = 14,
+                HorizontalTextAlignment = TextAlignment.Center,
+                TextColor = Color.Black,
+                VerticalOptions = LayoutOptions.Center
+            };
+            description.SetBinding(Label.TextProperty, "Description");
+            layout.Children.Add(description);
+
+            var image = new CustomImage
+            {
+                Margin = new Thickness(0, 0, 0, 24),
+                Aspect = Aspect.AspectFill,
+                DownsampleWidth = 200,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            image.DoubleTapped += OnDoubleTapped;
+            image.SetBinding(CustomImage.SourceProperty, "Source");
+            // The tag is bound to the carousel's view-model image list, not to this item, so
+            // OnDoubleTapped's ToString() on it yields whatever that list's ToString returns
+            // rather than this photo's source.
+            image.SetBinding(CustomImage.TagProperty, new Binding("BindingContext.Images", source: FindByName("CarouselControl")));
+            layout.Children.Add(image);
+
+            return layout;
+        }
+
+        object LoadDocumentItemTemplate()
+        {
+            var layout = new StackLayout
+            {
+                Margin = new Thickness(5),
+                Orientation = StackOrientation.Horizontal
+            };
+
+            var icon = new Image
+            {
+                Margin = new Thickness(0, 0, 5, 0),
+                Aspect = Aspect.AspectFit,
+                HeightRequest = 24
+            };
+            // If no converter is found under this key, null is passed as the converter and the
+            // Type value goes to the image source unconverted.
+            icon.SetBinding(Image.SourceProperty, new Binding("Type", converter: (IValueConverter)FindResource("DocTypeToImageConverter")));
+            layout.Children.Add(icon);
+
+            var title = new Label
+            {
+                FontSize = 16,
+                TextColor = Color.Black,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            title.SetBinding(Label.TextProperty, "Title");
+            layout.Children.Add(title);
+
+            // Returns a ViewCell because the document list expects cells, while the image template
+            // returns a bare layout.
+            return new ViewCell { View = layout };
+        }
+
+        object FindResource(string key)
+        {
+            // Page resources are checked before application resources, so a page-level key with
+            // the same name wins.
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return value;
+            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+                return value;
+            return null;
+        }
+    }
+
+    public class BaseDocListView : GenericContentPage<DocumentListViewModel>
+    {
+
+    }
+}

@@ -1,0 +1,29 @@
+using Android.Graphics;
+using Android.Widget;
+using waste.chemicals.inspection.app.Controls;
+using waste.chemicals.inspection.app.Droid.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Color = Xamarin.Forms.Color;
+
+namespace waste.chemicals.inspection.app.Droid.Controls
+{
+    public class SearchBarRenderer : Xamarin.Forms.Platform.Android.SearchBarRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<SearchBar> e)
+        {
+            base.OnElementChanged(e);
+
+            // Looks the platform search icon up by name; GetIdentifier returns 0 when it is
+            // absent, hence the check.
+            int searchIconId = Control.Resources.GetIdentifier("android:id/search_mag_icon", null, null);
+
+            if (searchIconId>0)
+            {
+                ImageView icon = (ImageView)Control.FindViewById(searchIconId);
+                // SrcIn keeps the icon's shape and fills it with the placeholder colour.
+                icon.SetColorFilter(e.NewElement.PlaceholderColor.ToAndroid(), PorterDuff.Mode.SrcIn);
+            }
+        }
+    }
+}
