@@ -86,7 +86,7 @@ namespace waste.chemicals.inspection.app.Controls
     public partial class Accordion
 	{
 		public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource),
-			typeof(IList), typeof(AccordionSectionView), propertyChanged: ItemsSourcePropertyChanged);
+			typeof(IList), typeof(SectionView), propertyChanged: ItemsSourcePropertyChanged);
 		
 		public IList ItemsSource
 		{
@@ -95,19 +95,19 @@ namespace waste.chemicals.inspection.app.Controls
 		}
 
 		public static readonly BindableProperty HeaderTemplateProperty =
-			BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(AccordionSectionView),
+			BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(SectionView),
 			propertyChanged: TemplateChanged);
 
 		public static readonly BindableProperty HeaderProperty =
-			BindableProperty.Create(nameof(Header), typeof(object), typeof(AccordionSectionView),
+			BindableProperty.Create(nameof(Header), typeof(object), typeof(SectionView),
 				propertyChanged: TemplateChanged);
 
 		public static readonly BindableProperty ContentsProperty =
-			BindableProperty.Create(nameof(Contents), typeof(object), typeof(AccordionSectionView),
+			BindableProperty.Create(nameof(Contents), typeof(object), typeof(SectionView),
 				propertyChanged: TemplateChanged);
 
         public static readonly BindableProperty ContentTemplateProperty =
-			BindableProperty.Create(nameof(ContentTemplate), typeof(DataTemplate), typeof(AccordionSectionView),
+			BindableProperty.Create(nameof(ContentTemplate), typeof(DataTemplate), typeof(SectionView),
 			propertyChanged: TemplateChanged);
 		
 		public DataTemplate HeaderTemplate
@@ -142,7 +142,7 @@ namespace waste.chemicals.inspection.app.Controls
 			public event EventHandler<SectionView> Opening;
 			public DataTemplate HeaderTemplate { get; set; }
 			public DataTemplate ContentTemplate { get; set; }
-			public static readonly BindableProperty IsExpandedProperty = BindableProperty.Create(nameof(IsExpanded), typeof(bool), typeof(AccordionSectionView), default(bool));
+			public static readonly BindableProperty IsExpandedProperty = BindableProperty.Create(nameof(IsExpanded), typeof(bool), typeof(SectionView), default(bool));
 			private ViewCell _content;
 
 			public SectionView(DataTemplate header, DataTemplate content)

@@ -34,7 +34,7 @@ namespace waste.chemicals.inspection.app.Controls
 		}
 
 		public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource),
-			typeof(IList), typeof(AccordionSectionView), propertyChanged: PopulateList);
+			typeof(IList), typeof(Accordion.SectionView), propertyChanged: PopulateList);
 		public DataTemplate Template { get; set; }
 		public DataTemplate SubTemplate { get; set; }
 

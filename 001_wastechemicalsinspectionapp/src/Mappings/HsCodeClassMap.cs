@@ -7,7 +7,7 @@ namespace waste.chemicals.inspection.app.Mappings
     /// Maps each row of the tariff table by column position, not header name, so the six columns
     /// must stay in this order.
     /// </summary>
-    sealed class HsCodeClassMap : CsvClassMap<HsCodeItem>
+    sealed class HsCodeClassMap : ClassMap<HsCodeItem>
     {
         public HsCodeClassMap()
         {

@@ -8,7 +8,7 @@ namespace waste.chemicals.inspection.app.Mappings
     /// Columns are read by position, not by header name, so the CSV column order must match these
     /// indexes exactly.
     /// </summary>
-    public sealed class WasteClassMap : CsvClassMap<WasteListItem>
+    public sealed class WasteClassMap : ClassMap<WasteListItem>
     {
         public WasteClassMap()
         {
@@ -21,7 +21,7 @@ namespace waste.chemicals.inspection.app.Mappings
         }
     }
 
-    public sealed class TreatmentClassMap : CsvClassMap<TreatmentItem>
+    public sealed class TreatmentClassMap : ClassMap<TreatmentItem>
     {
         public TreatmentClassMap()
         {
@@ -31,7 +31,7 @@ namespace waste.chemicals.inspection.app.Mappings
         }
     }
 
-    sealed class PopsListClassMap : CsvClassMap<PopsListItem>
+    sealed class PopsListClassMap : ClassMap<PopsListItem>
     {
         public PopsListClassMap()
         {
@@ -45,7 +45,7 @@ namespace waste.chemicals.inspection.app.Mappings
         }
     }
 
-    sealed class OecdEftaClassMap : CsvClassMap<CountryItem>
+    sealed class OecdEftaClassMap : ClassMap<CountryItem>
     {
         public OecdEftaClassMap()
         {
@@ -55,7 +55,7 @@ namespace waste.chemicals.inspection.app.Mappings
         }
     }
 
-    sealed class RenClassMap : CsvClassMap<Contact>
+    sealed class RenClassMap : ClassMap<Contact>
     {
         public RenClassMap()
         {
@@ -70,7 +70,7 @@ namespace waste.chemicals.inspection.app.Mappings
         }
     }
 
-    sealed class ImpelClassMap : CsvClassMap<Contact>
+    sealed class ImpelClassMap : ClassMap<Contact>
     {
         public ImpelClassMap()
         {

@@ -10,11 +10,6 @@ namespace waste.chemicals.inspection.app.Views
         ScrollView MainScroll;
         StackLayoutList ContentList;
 
-		public DataFlowItemView ()
-		{
-			InitializeComponent ();
-		}
-
         void InitializeComponent()
         {
             SetBinding(TitleProperty, new Binding("ShortHeader"));
@@ -69,7 +64,7 @@ namespace waste.chemicals.inspection.app.Views
             ContentList.SetBinding(IsVisibleProperty, new Binding("HasContent"));
             ContentList.ItemTapped += OnItemTapped;
             ContentList.SetBinding(StackLayoutList.ItemsSourceProperty, new Binding("Contents"));
-            ContentList.SetValue(StackLayoutList.ItemTemplateProperty, new DataTemplate(CreateContentTemplate));
+            ContentList.SetValue(StackLayoutList.ItemTemplateProperty, new DataTemplate(CreateContentItemCell));
 
             var contentsLayout = new StackLayout();
             contentsLayout.Children.Add(headerGrid);
@@ -89,7 +84,7 @@ namespace waste.chemicals.inspection.app.Views
             documentsList.SetBinding(IsVisibleProperty, new Binding("HasDocuments"));
             documentsList.ItemTapped += OnItemTapped;
             documentsList.SetBinding(StackLayoutList.ItemsSourceProperty, new Binding("Documents"));
-            documentsList.SetValue(StackLayoutList.ItemTemplateProperty, new DataTemplate(CreateDocumentTemplate));
+            documentsList.SetValue(StackLayoutList.ItemTemplateProperty, new DataTemplate(CreateDocumentCell));
 
             var innerLayout = new StackLayout();
             innerLayout.Children.Add(contentsLayout);
@@ -113,8 +108,8 @@ namespace waste.chemicals.inspection.app.Views
             };
             Grid.SetRow(accordion, 1);
             accordion.SetBinding(Accordion.ItemsSourceProperty, new Binding("Items"));
-            accordion.SetValue(Accordion.HeaderTemplateProperty, new DataTemplate(CreateAccordionHeaderTemplate));
-            accordion.SetValue(Accordion.ContentTemplateProperty, new DataTemplate(CreateAccordionContentTemplate));
+            accordion.SetValue(Accordion.HeaderTemplateProperty, CreateGroupHeaderTemplate());
+            accordion.SetValue(Accordion.ContentTemplateProperty, new DataTemplate(new ai { root = this }.LoadDataTemplate));
 
             var activityIndicator = new ActivityIndicator
             {
@@ -146,53 +141,6 @@ namespace waste.chemicals.inspection.app.Views
             Content = MainScroll;
         }
 
-        void OnItemTapped(object sender, ItemTappedEventArgs e) => ((DataFlowItemViewModel)BindingContext).ItemTapped(e.Item as FlowContentViewModel);
-
-        void OnLookTapped(object sender, EventArgs e) => MainScroll.ScrollToAsync(ContentList, ScrollToPosition.Start, true);
-
-        void OnPickerBindingContextChanged(object sender, EventArgs e)
-        {
-            var picker = sender as Picker;
-            // The binding context can change before ItemsSource is bound, so there may be nothing
-            // to match yet.
-            if (picker == null || picker.ItemsSource == null)
-                return;
-
-            int contentId;
-            // A missing or non-numeric saved id leaves the picker unselected.
-            if (!int.TryParse(Settings.LastContentId, out contentId))
-                return;
-
-            int index = 0;
-            foreach (var i in picker.ItemsSource)
-            {
-                // Each item is unboxed as int, so ContentIds must hold ints; any other element
-                // type throws here.
-                if ((int)i == contentId)
-                {
-                    // Setting SelectedIndex raises OnPickerSelectedIndexChanged, which runs the
-                    // go-to command and writes the same id back to Settings.
-                    picker.SelectedIndex = index;
-                    return;
-                }
-                index++;
-            }
-        }
-
-        void OnPickerSelectedIndexChanged(object sender, EventArgs e)
-        {
-            var picker = sender as Picker;
-            if (picker == null || picker.SelectedIndex == -1)
-                return;
-
-            var i = picker.SelectedItem;
-            if (i == null)
-                return;
-            var vm = (DataFlowItemViewModel)BindingContext;
-            vm.GoToContentByIdCommand.Execute(i);
-
-            // Stored only after the command runs, so the next page restores this choice.
-            Settings.LastContentId = i.ToString();
-        }
+        void OnScrollToContentsTapped(object sender, EventArgs e) => MainScroll.ScrollToAsync(ContentList, ScrollToPosition.Start, true);
     }
 }

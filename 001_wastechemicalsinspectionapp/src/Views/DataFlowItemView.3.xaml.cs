@@ -6,15 +6,13 @@ namespace waste.chemicals.inspection.app.Views {
     using Xamarin.Forms.Internals;
     using Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\DataFlowItemView.xaml")]
     public partial class DataFlowItemView : ContentPage {
 
         /// <summary>
         /// Builds the view for one item of a DataTemplate; its BindingContext is the item, so
         /// "Description" and "Source" resolve against that item, not the page.
         /// </summary>
-        private object CreateImageTemplate() {
+        private object CreateImageTemplate(object carousel) {
             StackLayout layout = new StackLayout();
             // A fresh name scope per instance keeps names registered inside one templated item
             // from clashing with other items or the page.
@@ -36,9 +34,9 @@ namespace waste.chemicals.inspection.app.Views {
             image.DownsampleWidth = 200d;
             image.HorizontalOptions = LayoutOptions.FillAndExpand;
             image.SetBinding(CachedImage.SourceProperty, "Source");
-            // The binding source is resolved from the page's name scope when the template runs, so
-            // the Tag reaches the whole image list rather than the single item.
-            image.SetBinding(CustomImage.TagProperty, new Binding("BindingContext.Images", source: FindByName("CarouselControl")));
+            // The binding source is the row's carousel, so the Tag reaches the whole image list
+            // rather than the single item.
+            image.SetBinding(CustomImage.TagProperty, new Binding("BindingContext.Images", source: carousel));
             image.VerticalOptions = LayoutOptions.FillAndExpand;
             layout.Children.Add(image);
 

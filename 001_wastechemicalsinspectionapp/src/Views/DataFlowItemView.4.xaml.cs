@@ -5,7 +5,6 @@ using waste.chemicals.inspection.app.ViewModels;
 
 namespace waste.chemicals.inspection.app.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DataFlowItemView : ContentPage
     {
         private DataTemplate CreateGroupHeaderTemplate()

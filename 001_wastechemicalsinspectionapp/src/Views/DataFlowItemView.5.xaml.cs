@@ -23,7 +23,7 @@ namespace waste.chemicals.inspection.app.Views
 					ContentList.StyleId = "ContentList";
 
 				var __frame = new RoundedBorder();
-				__frame.SetValue(Layout.PaddingProperty, new Thickness(2));
+				__frame.Padding = new Thickness(2);
 				__frame.SetValue(Frame.CornerRadiusProperty, 5f);
 				// The resource must hold a Color, because a value of any other type makes this
 				// cast throw.
@@ -161,7 +161,7 @@ namespace waste.chemicals.inspection.app.Views
 				__accordion.SetValue(Accordion.HeaderTemplateProperty, __headerTemplate);
 
 				var __itemTemplate = new DataTemplate();
-				var __itemLoader = new an
+				var __itemLoader = new ai
 				{
 					parentValues = WithParents(__itemTemplate, __accordion, __stackLayout3, __frame, xmRoot),
 					root = root
@@ -201,5 +201,12 @@ namespace waste.chemicals.inspection.app.Views
 				return values;
 			}
 		}
+
+		// The loaders share the parent chain and page; aj, al and am hand on to the page's builders.
+		private class TemplateLoader { internal object[] parentValues = new object[0]; internal DataFlowItemView root; }
+		private sealed partial class ai : TemplateLoader { }
+		private sealed class aj : TemplateLoader { internal object LoadDataTemplate() => root.CreateContentItemCell(); }
+		private sealed class al : TemplateLoader { internal object LoadDataTemplate() => root.CreateDocumentCell(); }
+		private sealed class am : TemplateLoader { internal object LoadDataTemplate() => root.CreateGroupHeaderTemplate().CreateContent(); }
 	}
 }

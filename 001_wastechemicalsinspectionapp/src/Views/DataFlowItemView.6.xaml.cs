@@ -3,7 +3,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace waste.chemicals.inspection.app.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DataFlowItemView : ContentPage {
         private DataTemplate CreateDataFlowItemTemplate () {
             return new DataTemplate(() => {
@@ -14,7 +13,7 @@ namespace waste.chemicals.inspection.app.Views {
                 };
                 // Label and carousel share one Grid cell, so visibility is bound to opposite
                 // values of HasImages; exactly one of the two shows for a row.
-                label.SetBinding(Label.IsVisibleProperty, new Binding ("HasImages", converter: (IValueConverter)FindStaticResource("InverseBoolConverter")));
+                label.SetBinding(Label.IsVisibleProperty, new Binding ("HasImages", converter: (IValueConverter)FindStaticResourceOrNull("InverseBoolConverter")));
                 label.SetBinding(Label.TextProperty, new Binding ("Body"));
 
                 var carousel = new CarouselView.FormsPlugin.Abstractions.CarouselViewControl {
@@ -22,7 +21,7 @@ namespace waste.chemicals.inspection.app.Views {
                     ShowArrows = true,
                     ShowIndicators = true,
                     IndicatorsTintColor = Xamarin.Forms.Color.Black,
-                    CurrentPageIndicatorTintColor = (Color)FindStaticResource("DefaultCurrentPageIndicatorTintColor"),
+                    CurrentPageIndicatorTintColor = (Color)FindStaticResourceOrNull("DefaultCurrentPageIndicatorTintColor"),
                     HeightRequest = 200,
                     WidthRequest = 200,
                     HorizontalOptions = Xamarin.Forms.LayoutOptions.Center,
@@ -31,14 +30,14 @@ namespace waste.chemicals.inspection.app.Views {
                             MinimumHeightRequest = 200,
                             MinimumWidthRequest = 200
                         };
-                        img.SetBinding(Image.SourceProperty, "ImageSource");
+                        img.SetBinding(Image.SourceProperty, "Source");
 
                         StackLayout layout = new StackLayout{
                             Children = { img }
                         };
 
                         var recognizer = new TapGestureRecognizer();
-                        recognizer.Tapped += OnImageClicked;
+                        recognizer.Tapped += OnDoubleTapped;
                         // Two taps are required, so a single tap on a picture is not handled here.
                         recognizer.NumberOfTapsRequired = 2;
                         img.GestureRecognizers.Add(recognizer);
@@ -49,7 +48,7 @@ namespace waste.chemicals.inspection.app.Views {
                 carousel.SetBinding (CarouselView.FormsPlugin.Abstractions.CarouselViewControl.ItemsSourceProperty, new Binding ("Images"));
 
                 var button = new Button{
-                    BackgroundColor = (Color)FindStaticResource("FormFlowAccentColor"),
+                    BackgroundColor = (Color)FindStaticResourceOrNull("FormFlowAccentColor"),
                 };
                 button.Clicked += OnFlowClicked;
                 // The button shows only when the row has a linked form; its text comes from that
@@ -89,7 +88,7 @@ namespace waste.chemicals.inspection.app.Views {
         /// Looks in the page's own resources first, then the application's, so a page entry
         /// overrides an app-wide one with the same key; returns null when neither has the key.
         /// </summary>
-        private object FindStaticResource (string key) {
+        private object FindStaticResourceOrNull (string key) {
             object value;
             if (Resources != null && Resources.TryGetValue(key, out value)) {
                 return value;

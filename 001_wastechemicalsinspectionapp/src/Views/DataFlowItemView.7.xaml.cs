@@ -7,63 +7,9 @@ using CarouselView.FormsPlugin.Abstractions;
 
 namespace waste.chemicals.inspection.app.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\DataFlowItemView.xaml")]
     public partial class DataFlowItemView : ContentPage
     {
-        double Width;
-        double Height;
-        Controls.ExtendedImageScaleGestureRecognizer extendedImageScaleManager;
-
-        public DataFlowItemView()
-        {
-            InitializeComponent();
-
-            // Page size is read once at construction from the main page, so later rotation or
-            // resizing does not update these values.
-            Width = Application.Current.MainPage.Width;
-            Height = Application.Current.MainPage.Height;
-        }
-
-        protected override void OnAppearing()
-        {
-            // The recognizer is created and attached on every appearance and stripped on
-            // disappearance, so the image never holds more than one scale recognizer across page
-            // visits.
-            var image = this.CarouselControl.FindByName<Controls.CustomImage>("img");
-            extendedImageScaleManager = new Controls.ExtendedImageScaleGestureRecognizer(null);
-
-            // Binding the recognizer to the carousel before attaching it lets it act on the
-            // current gallery item as soon as gestures arrive.
-            extendedImageScaleManager.BindSource(CarouselControl);
-            image.GestureRecognizers.Add(extendedImageScaleManager);
-
-            base.OnAppearing();
-        }
-
-        protected override void OnDisappearing()
-        {
-            var image = this.CarouselControl.FindByName<Controls.CustomImage>("img");
-            // This removes every recognizer on the image, not only the scale one, so any
-            // recognizer added elsewhere is also dropped here.
-            image.GestureRecognizers.Clear();
-
-            base.OnDisappearing();
-        }
-
-        void CarouselControl_PositionSelected(object sender, PositionSelectedEventArgs e)
-        {
-            // Zoom state from the previous image would otherwise carry over to the newly selected
-            // one. This relies on OnAppearing having run first, since the field is null until
-            // then.
-            extendedImageScaleManager.ResetState();
-        }
-
-        void OnDoubleTapped(object sender, EventArgs e)
-        {
-        }
-
-        DataTemplate CreateImageItemTemplate()
+        DataTemplate CreateImageItemTemplate(object carousel)
         {
             return new DataTemplate(() =>
             {
@@ -92,7 +38,7 @@ namespace waste.chemicals.inspection.app.Views
                 image.SetBinding(CachedImage.SourceProperty, "Source");
                 // The tag is bound to the full image collection of the carousel's binding context,
                 // not to the single item, so each image can reach its siblings.
-                image.SetBinding(Controls.CustomImage.TagProperty, new Binding("BindingContext.Images", source: CarouselControl));
+                image.SetBinding(Controls.CustomImage.TagProperty, new Binding("BindingContext.Images", source: carousel));
                 layout.Children.Add(image);
 
                 return layout;
@@ -118,7 +64,7 @@ namespace waste.chemicals.inspection.app.Views
                 // The converter is looked up in page resources first and then application
                 // resources. If neither holds the key, the binding gets a null converter and the
                 // raw type value is used.
-                var converter = (IValueConverter)FindResource("DocTypeToImageConverter");
+                var converter = (IValueConverter)FindResourceOrNull("DocTypeToImageConverter");
                 icon.SetBinding(Image.SourceProperty, new Binding("Type", converter: converter));
                 layout.Children.Add(icon);
 
@@ -137,7 +83,7 @@ namespace waste.chemicals.inspection.app.Views
             });
         }
 
-        DataTemplate CreateGroupHeaderTemplate()
+        DataTemplate CreatePlainGroupHeaderTemplate()
         {
             return new DataTemplate(() =>
             {
@@ -164,7 +110,7 @@ namespace waste.chemicals.inspection.app.Views
             });
         }
 
-        object FindResource(string key)
+        object FindResourceOrNull(string key)
         {
             object value;
             // TryGetValue avoids a KeyNotFoundException when the key is absent.

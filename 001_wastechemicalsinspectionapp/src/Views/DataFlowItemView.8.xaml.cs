@@ -1,7 +1,6 @@
 using System;
 using CarouselView.FormsPlugin.Abstractions;
 using waste.chemicals.inspection.app.Controls;
-using waste.chemicals.inspection.app.Tools;
 using waste.chemicals.inspection.app.ViewModels;
 using Xamarin.Forms;
 
@@ -9,25 +8,6 @@ namespace waste.chemicals.inspection.app.Views
 {
     public partial class DataFlowItemView : ContentPage
     {
-        public DataFlowItemView()
-        {
-            InitializeComponent();
-        }
-
-        void OnDoubleTapped(object sender, EventArgs e)
-        {
-            var uri = ((CustomImage)sender).Tag.ToString();
-            // Throws InvalidCastException if the page's binding context is not a
-            // DocumentListViewModel; the caption shown full screen comes from the page, not the
-            // tapped photo.
-            var vm = (DocumentListViewModel)BindingContext;
-            var imgVm = new ImageViewModel { Source = uri, Title = vm.Title, Description = vm.Description};
-            var imgView = new ImageView(imgVm);
-
-            // The push is not awaited, so the handler returns before the modal page is shown.
-            Navigation.PushModalAsync(imgView);
-        }
-
         object LoadImageItemTemplate()
         {
             var layout = new StackLayout();
@@ -78,7 +58,7 @@ namespace waste.chemicals.inspection.app.Views
             };
             // If no converter is found under this key, null is passed as the converter and the
             // Type value goes to the image source unconverted.
-            icon.SetBinding(Image.SourceProperty, new Binding("Type", converter: (IValueConverter)FindResource("DocTypeToImageConverter")));
+            icon.SetBinding(Image.SourceProperty, new Binding("Type", converter: (IValueConverter)FindResourceOrDefault("DocTypeToImageConverter")));
             layout.Children.Add(icon);
 
             var title = new Label
@@ -95,7 +75,7 @@ namespace waste.chemicals.inspection.app.Views
             return new ViewCell { View = layout };
         }
 
-        object FindResource(string key)
+        object FindResourceOrDefault(string key)
         {
             // Page resources are checked before application resources, so a page-level key with
             // the same name wins.

@@ -5,9 +5,7 @@ using Xamarin.Forms.Internals;
 
 using waste.chemicals.inspection.app;
 using waste.chemicals.inspection.app.Controls;
-using waste.chemicals.inspection.app.Extensions;
 using waste.chemicals.inspection.app.Models;
-using waste.chemicals.inspection.app.Models.Messages;
 using waste.chemicals.inspection.app.ViewModels;
 
 namespace waste.chemicals.inspection.app.Views
@@ -48,7 +46,7 @@ namespace waste.chemicals.inspection.app.Views
 			imageCarousel.ShowArrows = true;
 			imageCarousel.ShowIndicators = true;
 			imageCarousel.WidthRequest = 200;
-			imageCarousel.ItemTemplate = new DataTemplate(CreateImageItemView);
+			imageCarousel.ItemTemplate = new DataTemplate(() => CreateImageTemplate(imageCarousel));
 
 			var contentGrid = new Grid();
 			contentGrid.Children.Add(bodyLabel);

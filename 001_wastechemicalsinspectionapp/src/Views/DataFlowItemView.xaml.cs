@@ -84,7 +84,7 @@ namespace waste.chemicals.inspection.app.Views
                 // selected string.
                 if ((((BindableObject)child).BindingContext as Content)?.Id != picker.SelectedItem as string) continue;
 
-                FindByName<ScrollView>("MainScroll").ScrollToAsync(child, ScrollToPosition.Center, true);
+                MainScroll.ScrollToAsync(child, ScrollToPosition.Center, true);
                 // Only the first matching section is scrolled to.
                 break;
             }

@@ -9,7 +9,7 @@ public partial class DataFlowItemView : global::Xamarin.Forms.ContentPage {
         
         internal sealed partial class ItemTemplateScope {
             
-            internal sealed partial class FlowItemCellTemplate {
+            internal sealed partial class FlowItemCellTemplate : TemplateLoader {
                 internal object LoadDataTemplate() {
                     global::Xamarin.Forms.Binding binding = new global::Xamarin.Forms.Binding();
                     global::Xamarin.Forms.Binding binding1 = new global::Xamarin.Forms.Binding();
@@ -90,6 +90,7 @@ public partial class DataFlowItemView : global::Xamarin.Forms.ContentPage {
                 internal sealed partial class ImageTemplate {
                     internal object[] parentValues;
                     internal DataFlowItemView root;
+                    internal object LoadDataTemplate() => root.CreateImageTemplate(parentValues[1]);
                 }
             }
         }

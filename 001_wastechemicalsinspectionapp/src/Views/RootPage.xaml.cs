@@ -1,4 +1,5 @@
 using System;
+using waste.chemicals.inspection.app.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -10,6 +11,7 @@ namespace waste.chemicals.inspection.app.Views
 		public RootPage()
 		{
 			InitializeComponent();
+			NavigationService.SetNavPage((NavigationPage)Detail);
 		}
 
 		protected override void OnAppearing()

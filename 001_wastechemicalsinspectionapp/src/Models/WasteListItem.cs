@@ -1,0 +1,11 @@
+namespace waste.chemicals.inspection.app.Models
+{
+    public class WasteListItem
+    {
+        public string WasteCode { get; set; }
+        public string CustomCodes { get; set; }
+        public string Description { get; set; }
+        public string FootNote { get; set; }
+        public string Source { get; set; }
+    }
+}
