@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using XF = Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(CustomListView), typeof(CustomListViewRenderer))]
+
 namespace waste.chemicals.inspection.app.Droid.Controls
 {
     public class CustomListViewRenderer : ListViewRenderer

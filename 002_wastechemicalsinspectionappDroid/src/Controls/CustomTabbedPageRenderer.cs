@@ -1,13 +1,13 @@
 using System.ComponentModel;
 using Android.OS;
 using Android.Support.Design.Widget;
-using Android.Transitions;
-using Com.Android.DeskClock;
 using waste.chemicals.inspection.app.Droid.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using static Android.Views.ViewGroup;
 using Color = Xamarin.Forms.Color;
+
+[assembly: ExportRenderer(typeof(TabbedPage), typeof(CustomTabbedPageRenderer))]
 
 namespace waste.chemicals.inspection.app.Droid.Controls
 {

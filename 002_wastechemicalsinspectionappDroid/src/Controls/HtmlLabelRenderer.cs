@@ -14,6 +14,8 @@ using Color = Xamarin.Forms.Color;
 using Object = Java.Lang.Object;
 using String = Java.Lang.String;
 
+[assembly: ExportRenderer(typeof(HtmlLabel), typeof(HtmlLabelRenderer))]
+
 namespace waste.chemicals.inspection.app.Droid.Controls
 {
     public class HtmlLabelRenderer : LabelRenderer

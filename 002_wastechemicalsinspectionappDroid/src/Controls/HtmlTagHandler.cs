@@ -7,12 +7,9 @@ using Android.OS;
 using Android.Runtime;
 using Android.Text;
 using Android.Text.Style;
-using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Java.Lang;
-using Java.Util;
-using Java.Util.Logging;
 using Org.Xml.Sax;
 using Object = Java.Lang.Object;
 

@@ -6,6 +6,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Color = Xamarin.Forms.Color;
 
+[assembly: ExportRenderer(typeof(SearchBar), typeof(waste.chemicals.inspection.app.Droid.Controls.SearchBarRenderer))]
+
 namespace waste.chemicals.inspection.app.Droid.Controls
 {
     public class SearchBarRenderer : Xamarin.Forms.Platform.Android.SearchBarRenderer

@@ -17,6 +17,8 @@ using Xamarin.Forms;
 using File = Java.IO.File;
 using Permission = Android.Content.PM.Permission;
 
+[assembly: Dependency(typeof(DocumentService))]
+
 namespace waste.chemicals.inspection.app.Droid.Services
 {
     public class DocumentService : IDocument
