@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace waste.chemicals.inspection.app.Models
 {
     public class HsCodeItem
@@ -8,5 +10,17 @@ namespace waste.chemicals.inspection.app.Models
         public string HsCode { get; set; }
         public string FootNote { get; set; }
         public string AdditionalInformation { get; set; }
+        public string HsCodesAsString => AsString(HsCode);
+        public string HsCodePureAsString => AsString(HsCodePure);
+        public string CasNumbersAsString => AsString(CasNumbers);
+        public string FootNoteAsString => AsString(FootNote);
+        public string AdditionalInformationAsString => AsString(AdditionalInformation);
+
+        /// <summary>
+        /// A cell may hold several values separated by ";": they are shown one per line. An empty
+        /// cell shows "-", so a detail heading never stands alone.
+        /// </summary>
+        private static string AsString(string value) =>
+            string.IsNullOrEmpty(value) ? "-" : string.Join("\n", value.Split(';').Select(v => v.Trim()));
     }
 }

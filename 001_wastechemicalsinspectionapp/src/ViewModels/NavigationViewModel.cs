@@ -19,8 +19,12 @@ namespace waste.chemicals.inspection.app.ViewModels
                 new Models.MenuItem { IsSeperator = true },
                 new Models.MenuItem { Title = StringResources.Waste, TargetType = typeof(WasteFlowView) },
                 new Models.MenuItem { Title = StringResources.Chemicals, TargetType = typeof(ChemicalsFlowView) },
+                new Models.MenuItem { Title = StringResources.ChemicalsList, TargetType = typeof(ChemicalsListView), IsSubMenuItem = true },
+                new Models.MenuItem { Title = StringResources.HsCodes, TargetType = typeof(HsCodesListView), IsSubMenuItem = true },
                 new Models.MenuItem { Title = StringResources.Pops, TargetType = typeof(PopsFlowView) },
+                new Models.MenuItem { Title = StringResources.PopsList, TargetType = typeof(PopsListView), IsSubMenuItem = true },
                 new Models.MenuItem { Title = StringResources.Safety, TargetType = typeof(SafetyFlowView) },
+                new Models.MenuItem { Title = StringResources.Characteristics, TargetType = typeof(CharacteristicsView), IsSubMenuItem = true },
                 new Models.MenuItem { IsSeperator = true },
             };
         }

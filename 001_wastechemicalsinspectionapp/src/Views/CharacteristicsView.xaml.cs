@@ -3,7 +3,6 @@ using System.Linq;
 using waste.chemicals.inspection.app.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using waste.chemicals.inspection.app.DataServices;
 using waste.chemicals.inspection.app.Models;
 
 namespace waste.chemicals.inspection.app.Views

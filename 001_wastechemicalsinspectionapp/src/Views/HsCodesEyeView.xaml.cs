@@ -62,7 +62,7 @@ namespace waste.chemicals.inspection.app.Views
     }
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public class BaseHsCodesEyeView : BaseContentPage<HsCodesEyeViewModel>
+    public partial class BaseHsCodesEyeView
     {
     }
 }

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using waste.chemicals.inspection.app.Helpers;
 using waste.chemicals.inspection.app.Resources;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 // ReSharper disable once CheckNamespace
 namespace waste.chemicals.inspection.app.Views
