@@ -23,11 +23,11 @@ namespace waste.chemicals.inspection.app.Controls
         {
             if (IsExpanded)
             {
-                this.Animate("IsExpanded", d => Rotation = d, 0, 180);
+                this.Animate("IsExpanded", d => Rotation = d, 0d, 180d);
             }
             else
             {
-                this.Animate("IsExpanded", d => Rotation = d, 180, 0);
+                this.Animate("IsExpanded", d => Rotation = d, 180d, 0d);
             }
         }
 
