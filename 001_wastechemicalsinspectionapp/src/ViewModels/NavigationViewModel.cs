@@ -26,6 +26,9 @@ namespace waste.chemicals.inspection.app.ViewModels
                 new Models.MenuItem { Title = StringResources.Safety, TargetType = typeof(SafetyFlowView) },
                 new Models.MenuItem { Title = StringResources.Characteristics, TargetType = typeof(CharacteristicsView), IsSubMenuItem = true },
                 new Models.MenuItem { IsSeperator = true },
+                new Models.MenuItem { Title = StringResources.Contacts, TargetType = typeof(ContactsView) },
+                new Models.MenuItem { Title = "Countries", TargetType = typeof(CountryView) },
+                new Models.MenuItem { Title = StringResources.Documents, TargetType = typeof(DocumentView) },
             };
         }
 
