@@ -128,8 +128,8 @@ namespace Android.Text
             {
                 if (!m.Groups[2].Success)
                 {
-                    // White space runs fold to one space, and none starts a line.
-                    var text = Regex.Replace(WebUtility.HtmlDecode(m.Value), @"\s+", " ");
+                    // HTML white space runs fold to one space, and none starts a line.
+                    var text = Regex.Replace(WebUtility.HtmlDecode(m.Value), "[ \t\n\r\f]+", " ");
                     if (output.Length() == 0 || output.ToString().EndsWith("\n"))
                         text = text.TrimStart(' ');
                     output.Append(text);
