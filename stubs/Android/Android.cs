@@ -96,7 +96,6 @@ namespace Android.Content
         public string Action { get; }
         public Android.Net.Uri Data { get; private set; }
         public string Type { get; private set; }
-        public ActivityFlags Flags { get; private set; }
 
         public Intent SetDataAndType(Android.Net.Uri data, string type)
         {
@@ -105,11 +104,7 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetFlags(ActivityFlags flags)
-        {
-            Flags = flags;
-            return this;
-        }
+        public Intent SetFlags(ActivityFlags flags) => this;
     }
 
     [Flags]
