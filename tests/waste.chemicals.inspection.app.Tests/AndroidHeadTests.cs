@@ -11,7 +11,6 @@ using Plugin.CurrentActivity;
 using waste.chemicals.inspection.app.Controls;
 using waste.chemicals.inspection.app.Droid.Controls;
 using waste.chemicals.inspection.app.Models;
-using waste.chemicals.inspection.app.ViewModels;
 using waste.chemicals.inspection.app.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -67,7 +66,7 @@ namespace waste.chemicals.inspection.app.Tests
             ((TapGestureRecognizer)header.GestureRecognizers[0]).SendTapped(header);
             var row = Section().Descendants().OfType<StackLayoutList>().SelectMany(l => l.Children)
                 .First(r => (r.BindingContext as Document)?.Id == "basel_convention.pdf");
-            var export = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sdcard", "WATCH-IT.pdf");
+            var export = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "WATCH-IT.pdf");
             System.IO.File.Delete(export);
 
             var output = Phone.Output(() => ((TapGestureRecognizer)row.GestureRecognizers[0]).SendTapped(row));
