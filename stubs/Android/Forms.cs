@@ -125,8 +125,30 @@ namespace Xamarin.Forms.Platform.Android
             application.ModalPushed += (s, e) => Appear(e.Modal);
             application.ModalPopping += (s, e) => Disappear(e.Modal);
             application.ModalPopped += (s, e) => Appear(Top(application));
+            // As the renderers would, scrolls requested of any scroll view finish at once.
+            application.DescendantAdded += (s, e) => Scrolls(e.Element);
+            foreach (var element in application.Descendants())
+                Scrolls(element);
             application.SendStart();
             Appear(application.MainPage);
+        }
+
+        static void Scrolls(Element element)
+        {
+            if (element is ScrollView scroll)
+                scroll.ScrollToRequested += (s, e) => ((IScrollViewController)s).SendScrollFinished();
+        }
+
+        static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// A page on screen has a renderer: it is platform-enabled (so its alerts and sheets are
+        /// sent) and fills the phone's screen of 360 by 640.
+        /// </summary>
+        static void Render(Page page)
+        {
+            PlatformEnabled.SetValue(page, true);
+            page.Layout(new Rectangle(0, 0, 360, 640));
         }
 
         static Page Top(Application application) =>
@@ -151,6 +173,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (page == null)
                 return;
+            Render(page);
             page.SendAppearing();
             page.PropertyChanging -= OnPartChanging;
             page.PropertyChanged -= OnPartChanged;

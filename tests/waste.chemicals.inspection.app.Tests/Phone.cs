@@ -56,9 +56,9 @@ namespace waste.chemicals.inspection.app.Tests
         public static void AnswerActionSheet(string button)
         {
             var user = new object();
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(user, "Xamarin.SendActionSheet", (page, sheet) =>
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(user, "Xamarin.ShowActionSheet", (page, sheet) =>
             {
-                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(user, "Xamarin.SendActionSheet");
+                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(user, "Xamarin.ShowActionSheet");
                 sheet.SetResult(button);
             });
         }
