@@ -46,19 +46,6 @@ namespace waste.chemicals.inspection.app.Tests
 
         static string[] Names<T>(IEnumerable<T> items, Func<T, string> name) => items.Select(name).ToArray();
 
-        // Phone.AnswerActionSheet listens for "Xamarin.SendActionSheet", but Forms 5 sends
-        // "Xamarin.ShowActionSheet", and only for a page the platform has enabled (else it waits).
-        static void AnswerActionSheet(Page page, string button)
-        {
-            typeof(VisualElement).GetProperty(nameof(VisualElement.IsPlatformEnabled)).SetValue(page, true);
-            var user = new object();
-            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.ActionSheetArguments>(user, "Xamarin.ShowActionSheet", (p, sheet) =>
-            {
-                MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.ActionSheetArguments>(user, "Xamarin.ShowActionSheet");
-                sheet.SetResult(button);
-            });
-        }
-
         // Runs the view model's search as the page does after a pause in typing, and waits for it.
         static async Task Search(ISearchable vm, string query)
         {
@@ -117,10 +104,10 @@ namespace waste.chemicals.inspection.app.Tests
                 Assert.Contains(field, texts);
 
             var name = eye.Descendants().OfType<Label>().First(l => l.Text == "Asbestos: Crocidolite");
-            AnswerActionSheet(eye, "Large");
+            Phone.AnswerActionSheet("Large");
             Tap(eye, "Font size");
             await Phone.Until(() => name.FontSize == 20);
-            AnswerActionSheet(eye, "Default");
+            Phone.AnswerActionSheet("Default");
             Tap(eye, "Font size");
             await Phone.Until(() => name.FontSize == 16);
 
