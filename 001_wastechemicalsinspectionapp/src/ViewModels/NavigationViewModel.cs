@@ -18,6 +18,9 @@ namespace waste.chemicals.inspection.app.ViewModels
                 new Models.MenuItem { Title = StringResources.Home, TargetType = typeof(HomeView) },
                 new Models.MenuItem { IsSeperator = true },
                 new Models.MenuItem { Title = StringResources.Waste, TargetType = typeof(WasteFlowView) },
+                new Models.MenuItem { Title = "Waste lists", TargetType = typeof(WasteListsView), IsSubMenuItem = true },
+                new Models.MenuItem { Title = StringResources.WasteTreatmentCodes, TargetType = typeof(WasteTreatmentView), IsSubMenuItem = true },
+                new Models.MenuItem { Title = StringResources.WasteStreamLibrary, TargetType = typeof(WasteStreamLibraryView), IsSubMenuItem = true },
                 new Models.MenuItem { Title = StringResources.Chemicals, TargetType = typeof(ChemicalsFlowView) },
                 new Models.MenuItem { Title = StringResources.ChemicalsList, TargetType = typeof(ChemicalsListView), IsSubMenuItem = true },
                 new Models.MenuItem { Title = StringResources.HsCodes, TargetType = typeof(HsCodesListView), IsSubMenuItem = true },
@@ -29,6 +32,7 @@ namespace waste.chemicals.inspection.app.ViewModels
                 new Models.MenuItem { Title = StringResources.Contacts, TargetType = typeof(ContactsView) },
                 new Models.MenuItem { Title = "Countries", TargetType = typeof(CountryView) },
                 new Models.MenuItem { Title = StringResources.Documents, TargetType = typeof(DocumentView) },
+                new Models.MenuItem { Title = StringResources.About, TargetType = typeof(AboutView) },
             };
         }
 

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using waste.chemicals.inspection.app.Models;
 using waste.chemicals.inspection.app.ViewModels;
 using waste.chemicals.inspection.app.Controls;
-using Plugin.Iconize;
-using waste.chemicals.inspection.app.Converters.FontImage;
 using waste.chemicals.inspection.app.Enums;
 using System.Runtime.CompilerServices;
 

@@ -1,6 +1,4 @@
 using waste.chemicals.inspection.app.Controls;
-using waste.chemicals.inspection.app.Extensions;
-using waste.chemicals.inspection.app.Helper;
 using waste.chemicals.inspection.app.ViewModels;
 using Xamarin.Forms;
 

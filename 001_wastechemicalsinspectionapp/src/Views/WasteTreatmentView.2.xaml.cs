@@ -10,11 +10,11 @@ namespace waste.chemicals.inspection.app.Views
         /// Builds both tabs in code; each tab's spinner shares one IsBusy binding and overlays its
         /// list in a single-cell grid.
         /// </summary>
-        private void InitializeComponent()
+        private void InitializeTabs()
         {
             Resources = new ResourceDictionary
             {
-                { "TreatmentItemTemplate", LoadWasteItemsTemplate() }
+                { "TreatmentItemTemplate", new DataTemplate(new TreatmentItemTemplate().LoadDataTemplate) }
             };
             Title = StringResources.WasteTreatmentCodes;
             BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["WasteAccentColor"];
@@ -23,11 +23,11 @@ namespace waste.chemicals.inspection.app.Views
             {
                 HorizontalOptions = LayoutOptions.Center,
                 Spacing = Xamarin.Forms.Application.Current.Resources["DefaultAccordionSpacing"] as double? ?? default(double),
-                HeaderTemplate = new DataTemplate(() => new Controls.WasteViewHeader()
+                HeaderTemplate = new DataTemplate(() => new CategoryCellTemplate()
                 {
-                    FontSize = 25
-                }),
-                ContentTemplate = LoadWasteItemsTemplate(),
+                    parentValues = new object[] { this }
+                }.LoadDataTemplate()),
+                ContentTemplate = CreateTreatmentGroupTemplate(),
             };
             baselAccordion.SetBinding(Controls.Accordion.ItemsSourceProperty, "BaselItems");
 
@@ -67,11 +67,11 @@ namespace waste.chemicals.inspection.app.Views
             {
                 HorizontalOptions = LayoutOptions.Center,
                 Spacing = Xamarin.Forms.Application.Current.Resources["DefaultAccordionSpacing"] as double? ?? default(double),
-                HeaderTemplate = new DataTemplate(() => new Controls.WasteViewHeader()
+                HeaderTemplate = new DataTemplate(() => new CategoryCellTemplate()
                 {
-                    FontSize = 25
-                }),
-                ContentTemplate = LoadWasteItemsTemplateFromCsvAssetStream(BASELWSR.wsr_details),
+                    parentValues = new object[] { this }
+                }.LoadDataTemplate()),
+                ContentTemplate = CreateTreatmentGroupTemplate(),
             };
             wsrAccordion.SetBinding(Controls.Accordion.ItemsSourceProperty, "WsrItems");
 

@@ -4,7 +4,6 @@ using waste.chemicals.inspection.app.Controls;
 
 namespace waste.chemicals.inspection.app.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WasteTreatmentView : BaseWasteTreatmentView
     {
         private sealed class WasteTreatmentCellTemplate

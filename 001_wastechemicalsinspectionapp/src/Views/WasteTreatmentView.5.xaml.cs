@@ -1,16 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Collections.Generic;
-using waste.chemicals.inspection.app.Core;
 using waste.chemicals.inspection.app.Controls;
 
 namespace waste.chemicals.inspection.app.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class WasteTreatmentView : BaseWasteTreatmentView {
-        public WasteTreatmentView () {
-			InitializeComponent ();
-		}
-
         private DataTemplate CreateTreatmentGroupTemplate () {
             // The factory runs once per group cell, so every card gets its own margin, list and
             // border.

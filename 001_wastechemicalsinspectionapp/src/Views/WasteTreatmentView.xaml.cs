@@ -9,6 +9,7 @@ namespace waste.chemicals.inspection.app.Views
         public WasteTreatmentView()
         {
             InitializeComponent();
+            InitializeTabs();
             // Only iOS gets gray tab text; other platforms keep the default.
             if (Device.RuntimePlatform == "iOS")
             {

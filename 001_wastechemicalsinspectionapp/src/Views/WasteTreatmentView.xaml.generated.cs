@@ -7,6 +7,7 @@ namespace waste.chemicals.inspection.app.Views {
     public partial class WasteTreatmentView : BaseWasteTreatmentView {
 
         private sealed partial class CategoryCellTemplate {
+            internal object[] parentValues;
 
             /// <summary>
             /// Builds one category row: a ViewCell holding a RoundedBorder whose content is a
