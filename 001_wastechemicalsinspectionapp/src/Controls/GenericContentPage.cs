@@ -24,7 +24,9 @@ namespace waste.chemicals.inspection.app.Controls
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            MessagingCenter.Send<Page>(this, "OnAppearing");
+            // A tab appears after the tabbed page that holds it, which has sent the message.
+            if (!(Parent is TabbedPage))
+                MessagingCenter.Send<Page>(this, "OnAppearing");
         }
     }
 }

@@ -51,10 +51,6 @@ namespace waste.chemicals.inspection.app.Views
 
         void OnAppearing(Xamarin.Forms.Page page)
         {
-            // A tab appears after the tabbed page that holds it, which keeps its entry.
-            if (page.Parent is TabbedPage)
-                return;
-
             // Pages without a menu entry yield null, which clears the highlight rather than
             // leaving a stale one.
             var pageInMenu = ViewModel.MenuItems.FirstOrDefault(m => m.TargetType == page.GetType());
