@@ -18,17 +18,6 @@ namespace waste.chemicals.inspection.app.Tests
 
         static Page Current(RootPage root) => ((NavigationPage)root.Detail).CurrentPage;
 
-        static async Task<T> OpenFromMenu<T>(RootPage root, string title) where T : Page
-        {
-            var menu = ((NavigationView)root.Master).ListView;
-            menu.SelectedItem = ((IEnumerable<Models.MenuItem>)menu.ItemsSource).Single(m => m.Title == title);
-            await Phone.Until(() => Current(root) is T);
-            return (T)Current(root);
-        }
-
-        static void Tap(View view) =>
-            view.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(view);
-
         static IList<T> Shown<T>(Page tab) =>
             ((IEnumerable<T>)tab.Descendants().OfType<ListView>().Single().ItemsSource).ToList();
 
@@ -51,7 +40,7 @@ namespace waste.chemicals.inspection.app.Tests
         public async Task ContactsOpenByCountryWithTheirAddresses()
         {
             var root = Phone.Start();
-            Tap(((HomeView)Current(root)).FindByName<Label>("ContactsLabel"));
+            Phone.Tap(((HomeView)Current(root)).FindByName<Label>("ContactsLabel"));
             var page = Assert.IsType<ContactsView>(Current(root));
             var accordion = page.Descendants().OfType<Accordion>().Single();
             await Phone.Until(() => accordion.Children.Count == 4);
@@ -59,17 +48,17 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.Equal(new[] { "Austria", "Belgium", "Germany", "Netherlands" },
                 sections.Select(s => ((ContactItemViewModel)s.BindingContext).Country));
 
-            Tap(sections[3].Children.Last());
+            Phone.Tap(sections[3].Children.Last());
             var lists = sections[3].Children.First().Descendants().OfType<StackLayoutList>().ToList();
             Assert.Equal(new[] { "Waste shipment desk", "Jan de Vries" },
                 lists[0].Children.Select(v => ((Contact)v.BindingContext).Name));
             Assert.Equal(new[] { true, true, false, true }, Fields(lists[0].Children[0]));
             Assert.Equal(new[] { true, true, false, false }, Fields(lists[1].Children.Single()));
             var desk = ((StackLayout)lists[0].Children[0]).Children;
-            Assert.Equal("open mailto:desk@example.nl\n", Phone.Output(() => Tap(((StackLayout)desk[2]).Children[1])));
-            Assert.Equal("open http://www.example.nl/\n", Phone.Output(() => Tap(((StackLayout)desk[4]).Children[1])));
+            Assert.Equal("open mailto:desk@example.nl\n", Phone.Output(() => Phone.Tap(((StackLayout)desk[2]).Children[1])));
+            Assert.Equal("open http://www.example.nl/\n", Phone.Output(() => Phone.Tap(((StackLayout)desk[4]).Children[1])));
 
-            Tap(sections[2].Children.Last());
+            Phone.Tap(sections[2].Children.Last());
             Assert.False(((ContactItemViewModel)sections[3].BindingContext).IsExpanded);
             Assert.Single(sections[3].Children);
             lists = sections[2].Children.First().Descendants().OfType<StackLayoutList>().ToList();
@@ -77,7 +66,7 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.False(((View)lists[1].Parent).IsVisible);
 
             await ((NavigationPage)root.Detail).PopAsync();
-            await OpenFromMenu<ContactsView>(root, "Contacts");
+            Phone.OpenFromMenu<ContactsView>(root, "Contacts");
         }
 
         // Job 2: a tab per list with its countries in name order; the search narrows the tab,
@@ -86,7 +75,7 @@ namespace waste.chemicals.inspection.app.Tests
         public async Task CountriesTabsSearchAndBack()
         {
             var root = Phone.Start();
-            var page = await OpenFromMenu<CountryView>(root, "Countries");
+            var page = Phone.OpenFromMenu<CountryView>(root, "Countries");
             await Phone.Until(() => page.Children.Count == 2 && page.Children.All(t => Shown<CountryItem>(t).Any()));
             Assert.Equal(new[] { "OECD", "EFTA" }, page.Children.Select(t => t.Title));
             Assert.Equal(new[] { "Austria", "Iceland", "Japan", "Norway", "Switzerland" }, Names(page.Children[0]));
@@ -116,7 +105,7 @@ namespace waste.chemicals.inspection.app.Tests
         public async Task DocumentsTabsSearchAndOpen()
         {
             var root = Phone.Start();
-            var page = await OpenFromMenu<DocumentView>(root, "Documents");
+            var page = Phone.OpenFromMenu<DocumentView>(root, "Documents");
             Assert.Equal(new[] { "Conventions", "Guidance" }, page.Children.Select(t => t.Title));
             var tab = page.Children[0];
             Assert.Equal(3, Shown<Document>(tab).Count);

@@ -19,11 +19,6 @@ namespace waste.chemicals.inspection.app.Tests
     {
         static IEnumerable<T> All<T>(Element root) => root.Descendants().OfType<T>();
 
-        static void Tap(View view, int taps = 1) =>
-            view.GestureRecognizers.OfType<TapGestureRecognizer>().First(r => r.NumberOfTapsRequired == taps).SendTapped(view);
-
-        static Page Modal => Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.Last();
-
         /// <summary>
         /// Opens the waste guidance at its first category from Home and waits for its contents.
         /// </summary>
@@ -41,7 +36,7 @@ namespace waste.chemicals.inspection.app.Tests
         static Accordion.SectionView OpenSection(Element page, string header)
         {
             var section = All<Accordion.SectionView>(page).First(s => ((FlowItem)s.BindingContext).Header == header);
-            Tap((View)section.Children[0]);
+            Phone.Tap((View)section.Children[0]);
             return section;
         }
 
@@ -54,7 +49,7 @@ namespace waste.chemicals.inspection.app.Tests
             var label = home.FindByName<CustomLabel>("WasteLabel");
             var list = home.FindByName<CustomListView>("WasteList");
 
-            Tap(label);
+            Phone.Tap(label);
             Assert.True(list.IsVisible);
             Assert.Equal(new[] { "Is it waste?", "Classification of waste" }, ((IList<ShortCut>)list.ItemsSource).Select(s => s.Header));
 
@@ -64,7 +59,7 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.Null(list.SelectedItem);
 
             await nav.PopAsync();
-            Tap(label);
+            Phone.Tap(label);
             Assert.False(list.IsVisible);
         }
 
@@ -108,21 +103,21 @@ namespace waste.chemicals.inspection.app.Tests
             var look = All<CustomImage>(section).First(i => i.Tag is FlowItem);
             try
             {
-                Tap(look);
-                var eye = (EyeView)((NavigationPage)Modal).CurrentPage;
+                Phone.Tap(look);
+                var eye = (EyeView)Phone.Modal;
                 Assert.Equal("Documents to check", eye.Title);
                 Assert.Contains(All<Label>(eye), l => l.Text == "Basel Convention");
 
                 Phone.AnswerActionSheet("Large");
-                ((IMenuItemController)eye.ToolbarItems.Single(t => t.IconImageSource.ToString().Contains("format_font_size"))).Activate();
+                Phone.Click(eye, "Font size");
                 await Phone.Until(() => eye.ViewModel.FontSize == "Large");
                 Assert.Equal("Large", Settings.FontSize);
 
-                ((IMenuItemController)eye.ToolbarItems.Single(t => t.Text == "Close")).Activate();
+                Phone.Click(eye, "Close");
                 Assert.Empty(flow.Navigation.ModalStack);
 
-                Tap(look);
-                Assert.Equal("Large", ((EyeView)((NavigationPage)Modal).CurrentPage).ViewModel.FontSize);
+                Phone.Tap(look);
+                Assert.Equal("Large", ((EyeView)Phone.Modal).ViewModel.FontSize);
             }
             finally
             {
@@ -136,7 +131,7 @@ namespace waste.chemicals.inspection.app.Tests
             var (_, flow) = await OpenWasteGuidance();
             var formButton = All<Button>(flow.CurrentPage).First(b => b.IsVisible && b.Text == "Is the shipment waste?");
             ((IButtonController)formButton).SendClicked();
-            var form = (FormView)((NavigationPage)Modal).CurrentPage;
+            var form = (FormView)Phone.Modal;
             var questions = form.ViewModel.Questions;
             Assert.Equal(new[] { true, false }, questions.Select(q => q.IsVisible));
 
@@ -163,14 +158,14 @@ namespace waste.chemicals.inspection.app.Tests
             var (_, flow) = await OpenWasteGuidance();
             var carousel = All<CarouselViewControl>(flow.CurrentPage).Single(c => c.IsVisible);
             carousel.Position = 1;
-            Tap(All<CustomImage>(carousel).Single(), 2);
+            Phone.Tap(All<CustomImage>(carousel).Single(), 2);
 
-            var viewer = (ImageView)((NavigationPage)Modal).CurrentPage;
+            var viewer = (ImageView)Phone.Modal;
             Assert.Equal("Used tyres", viewer.Title);
             viewer.FindByName<CarouselViewControl>("CarouselControl").Position = 0;
             Assert.Equal("Leaking drums", viewer.Title);
 
-            ((IMenuItemController)viewer.ToolbarItems.Single()).Activate();
+            Phone.Click(viewer, "Close");
             Assert.Empty(flow.Navigation.ModalStack);
         }
 
@@ -184,8 +179,7 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.Contains("Chemicals", entries);
 
             root.IsPresented = true;
-            menu.SelectedItem = ((IList<Models.MenuItem>)menu.ItemsSource).First(m => m.Title == "Chemicals");
-            Assert.IsType<ChemicalsFlowView>(((NavigationPage)root.Detail).CurrentPage);
+            Phone.OpenFromMenu<ChemicalsFlowView>(root, "Chemicals");
             Assert.False(root.IsPresented);
         }
 

@@ -20,14 +20,6 @@ namespace waste.chemicals.inspection.app.Tests
 {
     public class ListsTests
     {
-        static T OpenFromMenu<T>(string title) where T : Page
-        {
-            var root = Phone.Start();
-            var menu = ((NavigationView)root.Master).ListView;
-            menu.SelectedItem = ((IEnumerable<Models.MenuItem>)menu.ItemsSource).Single(m => m.Title == title);
-            return Assert.IsType<T>(((NavigationPage)root.Detail).CurrentPage);
-        }
-
         static ListView List(Element page) => page.Descendants().OfType<ListView>().First();
 
         static View Row(ListView list, int index) =>
@@ -38,11 +30,6 @@ namespace waste.chemicals.inspection.app.Tests
             .Where(i => i.IsVisible).Select(i => ((FileImageSource)i.Source).File.Replace("checkbox_", "").Replace(".png", "")).ToArray();
 
         static string[] Texts(Element page) => page.Descendants().OfType<Label>().Select(l => l.Text).ToArray();
-
-        static Page TopModal(Page page) => ((NavigationPage)page.Navigation.ModalStack.Last()).CurrentPage;
-
-        static void Tap(Page page, string toolbarItem) =>
-            ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == toolbarItem)).Activate();
 
         static string[] Names<T>(IEnumerable<T> items, Func<T, string> name) => items.Select(name).ToArray();
 
@@ -65,7 +52,7 @@ namespace waste.chemicals.inspection.app.Tests
         [Fact]
         public async Task ChemicalsListShowsMarksAndNarrowsAsTheUserTypes()
         {
-            var page = OpenFromMenu<ChemicalsListView>("Chemicals list");
+            var page = Phone.OpenFromMenu<ChemicalsListView>(Phone.Start(), "Chemicals list");
             var vm = page.ViewModel;
             await Phone.Until(() => vm.IsInitialized);
             var list = List(page);
@@ -73,7 +60,7 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.Equal(new[] { "true", "false", "true" }, Marks(Row(list, 3))); // Methyl-parathion
             Assert.Equal(new[] { "false", "true", "false" }, Marks(Row(list, 1))); // Asbestos
 
-            Tap(page, "Search");
+            Phone.Click(page, "Search");
             var bar = page.Descendants().OfType<SearchBar>().Single();
             Assert.True(bar.IsVisible);
             bar.Text = "PARATH";
@@ -90,14 +77,14 @@ namespace waste.chemicals.inspection.app.Tests
         [Fact]
         public async Task HsCodesOpenAnEntryWithAllItsFields()
         {
-            var page = OpenFromMenu<HsCodesListView>("HS codes");
+            var page = Phone.OpenFromMenu<HsCodesListView>(Phone.Start(), "HS codes");
             await Phone.Until(() => page.ViewModel.IsInitialized);
             var list = List(page);
             list.SelectedItem = page.ViewModel.Items[1];
             await Phone.Until(() => page.Navigation.ModalStack.Count == 1);
             Assert.Null(list.SelectedItem);
 
-            var eye = Assert.IsType<HsCodesEyeView>(TopModal(page));
+            var eye = Assert.IsType<HsCodesEyeView>(Phone.Modal);
             Assert.Equal("Asbestos: Crocidolite", eye.Title);
             var texts = Texts(eye);
             foreach (var field in new[] { "2524.10", "6811.40\n6812.80", "12001-28-4", "Fibres and articles containing them", "-" })
@@ -105,27 +92,27 @@ namespace waste.chemicals.inspection.app.Tests
 
             var name = eye.Descendants().OfType<Label>().First(l => l.Text == "Asbestos: Crocidolite");
             Phone.AnswerActionSheet("Large");
-            Tap(eye, "Font size");
+            Phone.Click(eye, "Font size");
             await Phone.Until(() => name.FontSize == 20);
             Phone.AnswerActionSheet("Default");
-            Tap(eye, "Font size");
+            Phone.Click(eye, "Font size");
             await Phone.Until(() => name.FontSize == 16);
 
-            Tap(eye, "Close");
+            Phone.Click(eye, "Close");
             await Phone.Until(() => page.Navigation.ModalStack.Count == 0);
         }
 
         [Fact]
         public async Task PopsListShowsMarksAndAnnexAndSearchesByName()
         {
-            var page = OpenFromMenu<PopsListView>("POPs list");
+            var page = Phone.OpenFromMenu<PopsListView>(Phone.Start(), "POPs list");
             var vm = page.ViewModel;
             await Phone.Until(() => vm.IsInitialized);
             var row = Row(List(page), 3);
             Assert.Equal(new[] { "false", "true", "true" }, Marks(row));
             Assert.Contains("Annex A; Annex C", Texts(row));
 
-            Tap(page, "Search");
+            Phone.Click(page, "Search");
             page.Descendants().OfType<SearchBar>().Single().Text = "dioxin";
             await Phone.Until(() => vm.Items.Count == 1);
             Assert.Equal("Polychlorinated dibenzo-p-dioxins (PCDD)", vm.Items[0].Name);
@@ -134,19 +121,19 @@ namespace waste.chemicals.inspection.app.Tests
         [Fact]
         public async Task CharacteristicsOpenFromListAndSymbolsAndShowTheLabelTapped()
         {
-            var page = OpenFromMenu<CharacteristicsView>("Hazard characteristics");
+            var page = Phone.OpenFromMenu<CharacteristicsView>(Phone.Start(), "Hazard characteristics");
             await Phone.Until(() => page.ViewModel.IsInitialized);
             Assert.Equal(new[] { "UN class", "Basel code", "Hazard characteristics", "Symbols" }, page.Children.Select(c => c.Title));
 
             List(page.Children[3]).SelectedItem = page.ViewModel.Images[0];
             await Phone.Until(() => page.Navigation.ModalStack.Count == 1);
-            Assert.Equal("Explosive", TopModal(page).Title);
-            Tap(TopModal(page), "Close");
+            Assert.Equal("Explosive", Phone.Modal.Title);
+            Phone.Click(Phone.Modal, "Close");
             await Phone.Until(() => page.Navigation.ModalStack.Count == 0);
 
             List(page.Children[0]).SelectedItem = page.ViewModel.Items[4];
             await Phone.Until(() => page.Navigation.ModalStack.Count == 1);
-            var eye = Assert.IsType<CharacteristicEyeView>(TopModal(page));
+            var eye = Assert.IsType<CharacteristicEyeView>(Phone.Modal);
             var texts = Texts(eye);
             Assert.Contains("H12", texts);
             Assert.Contains(texts, t => t.StartsWith("Substances or wastes which, if released"));
@@ -158,7 +145,7 @@ namespace waste.chemicals.inspection.app.Tests
             var label = (CustomImage)carousel.Content;
             ((TapGestureRecognizer)label.GestureRecognizers[1]).SendTapped(label);
             await Phone.Until(() => page.Navigation.ModalStack.Count == 2);
-            var viewer = Assert.IsType<ImageView>(TopModal(page));
+            var viewer = Assert.IsType<ImageView>(Phone.Modal);
             Assert.Equal("Ecotoxic", viewer.Title);
             var shown = viewer.Descendants().OfType<FFImageLoading.Forms.CachedImage>().Single();
             Assert.Equal("imdg_marine_pollutant.png", ((FileImageSource)shown.Source).File);
@@ -167,18 +154,18 @@ namespace waste.chemicals.inspection.app.Tests
         [Fact]
         public async Task CharacteristicWithoutImdgLabelsHidesThemAndDoesNotStopSymbolsAfterIt()
         {
-            var page = OpenFromMenu<CharacteristicsView>("Hazard characteristics");
+            var page = Phone.OpenFromMenu<CharacteristicsView>(Phone.Start(), "Hazard characteristics");
             await Phone.Until(() => page.ViewModel.IsInitialized);
             List(page.Children[1]).SelectedItem = page.ViewModel.Items.Single(i => i.Characteristic == "Corrosives");
             await Phone.Until(() => page.Navigation.ModalStack.Count == 1);
-            var eye = TopModal(page);
+            var eye = Phone.Modal;
             Assert.False(eye.Descendants().OfType<StackLayout>().Single(s => s.Children.OfType<Label>().Any(l => l.Text == "IMDG:")).IsVisible);
-            Tap(eye, "Close");
+            Phone.Click(eye, "Close");
             await Phone.Until(() => page.Navigation.ModalStack.Count == 0);
 
             List(page.Children[3]).SelectedItem = page.ViewModel.Images.Last();
             await Phone.Until(() => page.Navigation.ModalStack.Count == 1);
-            Assert.Equal("Ecotoxic", TopModal(page).Title);
+            Assert.Equal("Ecotoxic", Phone.Modal.Title);
         }
 
         [Theory]

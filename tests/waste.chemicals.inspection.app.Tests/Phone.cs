@@ -1,5 +1,6 @@
 // Starts the app on the stand-in phone as the host does, and acts on its pages as a user would.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -76,5 +77,32 @@ namespace waste.chemicals.inspection.app.Tests
                 await Task.Delay(10);
             }
         }
+
+        /// <summary>
+        /// Chooses an entry of the menu; gives the page then shown in the detail.
+        /// </summary>
+        public static T OpenFromMenu<T>(RootPage root, string title) where T : Page
+        {
+            var menu = ((NavigationView)root.Master).ListView;
+            menu.SelectedItem = ((IEnumerable<Models.MenuItem>)menu.ItemsSource).Single(m => m.Title == title);
+            return Assert.IsType<T>(((NavigationPage)root.Detail).CurrentPage);
+        }
+
+        /// <summary>
+        /// A single tap or, with taps 2, a double tap on the view.
+        /// </summary>
+        public static void Tap(View view, int taps = 1) =>
+            view.GestureRecognizers.OfType<TapGestureRecognizer>().First(r => r.NumberOfTapsRequired == taps).SendTapped(view);
+
+        /// <summary>
+        /// Clicks the page's toolbar item that has the text.
+        /// </summary>
+        public static void Click(Page page, string toolbarItem) =>
+            ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == toolbarItem)).Activate();
+
+        /// <summary>
+        /// The page shown in the modal navigation page on top.
+        /// </summary>
+        public static Page Modal => ((NavigationPage)Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.Last()).CurrentPage;
     }
 }

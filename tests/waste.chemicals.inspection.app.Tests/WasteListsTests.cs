@@ -17,27 +17,10 @@ namespace waste.chemicals.inspection.app.Tests
     {
         static NavigationPage Detail(RootPage root) => (NavigationPage)root.Detail;
 
-        static Page Modal(RootPage root) => ((NavigationPage)root.Navigation.ModalStack.Last()).CurrentPage;
-
-        static async Task<T> OpenFromMenu<T>(RootPage root, string title) where T : Page
-        {
-            var menu = ((NavigationView)root.Master).ListView;
-            menu.SelectedItem = ((IEnumerable<Models.MenuItem>)menu.ItemsSource).Single(m => m.Title == title);
-            await Phone.Until(() => Detail(root).CurrentPage is T);
-            return (T)Detail(root).CurrentPage;
-        }
-
-        // A single tap (the first recognizer) or, with taps 2, a double tap.
-        static void Tap(View view, int taps = 1) =>
-            view.GestureRecognizers.OfType<TapGestureRecognizer>().First(g => g.NumberOfTapsRequired == taps).SendTapped(view);
-
-        static void Click(Page page, string toolbarText) =>
-            ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == toolbarText)).Activate();
-
         // Opens an accordion section by tapping its header; gives the section's content.
         static View Open(Accordion.SectionView section)
         {
-            Tap((View)section.Children[0]);
+            Phone.Tap((View)section.Children[0]);
             return (View)section.Children[0];
         }
 
@@ -57,7 +40,7 @@ namespace waste.chemicals.inspection.app.Tests
         public async Task WasteListsOpenWithHeaderEntriesSearchAndDetails()
         {
             var root = Phone.Start();
-            var lists = await OpenFromMenu<WasteListsView>(root, "Waste lists");
+            var lists = Phone.OpenFromMenu<WasteListsView>(root, "Waste lists");
             var listView = lists.Descendants().OfType<ListView>().Single();
             await Phone.Until(() => listView.ItemsSource != null);
             var all = ((IEnumerable<WasteList>)listView.ItemsSource).ToList();
@@ -75,14 +58,14 @@ namespace waste.chemicals.inspection.app.Tests
             var header = Open((await Sections(page.FindByName<Grid>("HeaderGrid"), 1))[0]);
             var text = header.Descendants().OfType<HtmlLabel>().Single().Text;
             Assert.StartsWith("<p>List A: wastes characterized as hazardous", text);
-            Tap(header.Descendants().OfType<CustomImage>().Single());
-            var headerLook = Assert.IsType<WasteListHeaderLookView>(Modal(root));
+            Phone.Tap(header.Descendants().OfType<CustomImage>().Single());
+            var headerLook = Assert.IsType<WasteListHeaderLookView>(Phone.Modal);
             Assert.Equal("Basel Annex VIII", headerLook.Title);
             Assert.Equal(text, headerLook.Descendants().OfType<HtmlLabel>().Single().Text);
-            Click(headerLook, "Close");
+            Phone.Click(headerLook, "Close");
             Assert.Empty(root.Navigation.ModalStack);
 
-            Click(page, "Search");
+            Phone.Click(page, "Search");
             var search = page.Descendants().OfType<SearchBar>().Single();
             Assert.True(search.IsVisible);
             search.Text = "BIOCIDES";
@@ -91,14 +74,14 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.Equal("A4030", entry.WasteCode);
 
             entries.SelectedItem = entry;
-            var look = Assert.IsType<WasteListLookView>(Modal(root));
+            var look = Assert.IsType<WasteListLookView>(Phone.Modal);
             Assert.Equal("A4030", look.Title);
             Assert.Equal(new[] { "Waste code:", "A4030", "Custom codes:", "-", "Description:", entry.Description,
                 "Footnote:", "-", "Source:", "Basel Convention Annex VIII" }, Texts(look));
             Assert.Null(entries.SelectedItem);
 
             // A list without header text shows no header.
-            Click(look, "Close");
+            Phone.Click(look, "Close");
             await Detail(root).PopAsync();
             listView.SelectedItem = all[2];
             var plain = (WasteListView)Detail(root).CurrentPage;
@@ -111,7 +94,7 @@ namespace waste.chemicals.inspection.app.Tests
         public async Task TreatmentCodesOpenByGroupInBaselAndWsrTabs()
         {
             var root = Phone.Start();
-            var page = await OpenFromMenu<WasteTreatmentView>(root, "Waste treatment codes");
+            var page = Phone.OpenFromMenu<WasteTreatmentView>(root, "Waste treatment codes");
             Assert.Equal(new[] { "Basel", "WSR" }, page.Children.Select(t => t.Title));
 
             var wsr = await Sections(page.Children[1], 2);
@@ -130,7 +113,7 @@ namespace waste.chemicals.inspection.app.Tests
         public async Task WasteStreamLibraryShowsStreamsDetailAndImages()
         {
             var root = Phone.Start();
-            var page = await OpenFromMenu<WasteStreamLibraryView>(root, "Waste stream library");
+            var page = Phone.OpenFromMenu<WasteStreamLibraryView>(root, "Waste stream library");
             var sections = await Sections(page, 2);
             Assert.Equal(new[] { "Lead-acid batteries", "Antifreeze fluids" }, sections.Select(s => Texts(s).Single()));
 
@@ -140,8 +123,8 @@ namespace waste.chemicals.inspection.app.Tests
                 Texts(batteries));
             var carousel = batteries.Descendants().OfType<CarouselViewControl>().Single();
             carousel.Position = 1;
-            Tap((View)carousel.Content, 2);
-            Assert.IsType<ImageView>(Modal(root));
+            Phone.Tap((View)carousel.Content, 2);
+            Assert.IsType<ImageView>(Phone.Modal);
             Assert.Equal(1, ImageView.ImageIndex);
             Assert.Equal(new[] { "lead_acid_batteries_1.png", "lead_acid_batteries_2.png" }, ImageView.Images.Select(i => i.Source));
             await root.Navigation.PopModalAsync();
@@ -150,20 +133,20 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.Equal(new[] { "OECD code:", "AC080", "EWC code:", "16 01 14*" }, Texts(antifreeze));
             Assert.Null(antifreeze.Descendants().OfType<CarouselViewControl>().Single().Content);
 
-            Tap(antifreeze.Descendants().OfType<CustomImage>().First());
-            var eye = Assert.IsType<WasteStreamLibraryEyeView>(Modal(root));
+            Phone.Tap(antifreeze.Descendants().OfType<CustomImage>().First());
+            var eye = Assert.IsType<WasteStreamLibraryEyeView>(Phone.Modal);
             Assert.Equal("Antifreeze fluids", eye.Title);
             Assert.Equal(new[] { "OECD code:", "AC080", "EWC code:", "16 01 14*" }, Texts(eye));
             var code = eye.Descendants().OfType<Label>().Single(l => l.Text == "AC080");
             Phone.AnswerActionSheet("Default");
-            Click(eye, "Font size");
+            Phone.Click(eye, "Font size");
             var normal = code.FontSize;
             Phone.AnswerActionSheet("Extra large");
-            Click(eye, "Font size");
+            Phone.Click(eye, "Font size");
             await Phone.Until(() => code.FontSize > normal);
             Assert.Equal("Extra large", new EyeViewModel().FontSize);
             Phone.AnswerActionSheet("Default");
-            Click(eye, "Font size");
+            Phone.Click(eye, "Font size");
         }
 
         // Job 4: About shows the version of the app and its links.
@@ -171,7 +154,7 @@ namespace waste.chemicals.inspection.app.Tests
         public async Task AboutShowsVersionAndLinks()
         {
             var root = Phone.Start();
-            var page = await OpenFromMenu<AboutView>(root, "About");
+            var page = Phone.OpenFromMenu<AboutView>(root, "About");
             Assert.Contains("1.0.0", Texts(page));
             var links = page.Descendants().OfType<HtmlLabel>().Select(l => l.Text).ToList();
             Assert.Equal(6, links.Count);
@@ -199,7 +182,7 @@ namespace waste.chemicals.inspection.app.Tests
                 Assert.Same(entry, menu.ViewModel.SelectedItem);
             }
 
-            var lists = await OpenFromMenu<WasteListsView>(root, "Waste lists");
+            var lists = Phone.OpenFromMenu<WasteListsView>(root, "Waste lists");
             var listView = lists.Descendants().OfType<ListView>().Single();
             await Phone.Until(() => listView.ItemsSource != null);
             listView.SelectedItem = ((IEnumerable<WasteList>)listView.ItemsSource).First();
