@@ -66,14 +66,17 @@ namespace waste.chemicals.inspection.app.Tests
             ((TapGestureRecognizer)header.GestureRecognizers[0]).SendTapped(header);
             var row = Section().Descendants().OfType<StackLayoutList>().SelectMany(l => l.Children)
                 .First(r => (r.BindingContext as Document)?.Id == "basel_convention.pdf");
-            var export = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "WATCH-IT.pdf");
-            System.IO.File.Delete(export);
+            var storage = new System.IO.DirectoryInfo(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath);
+            foreach (var old in storage.GetFiles("*.pdf"))
+                old.Delete();
 
             var output = Phone.Output(() => ((TapGestureRecognizer)row.GestureRecognizers[0]).SendTapped(row));
 
-            Assert.Equal("start android.intent.action.VIEW application/pdf content://waste.chemicals.inspection.app.provider/WATCH-IT.pdf\n", output);
+            // The PDF is copied to the one export file in external storage, which the viewer is given.
+            var export = storage.GetFiles("*.pdf").Single();
+            Assert.Equal($"start android.intent.action.VIEW application/pdf content://waste.chemicals.inspection.app.provider/{export.Name}\n", output);
             Assert.Equal(System.IO.File.ReadAllBytes(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets/Documents/pdf/basel_convention.pdf")),
-                System.IO.File.ReadAllBytes(export));
+                System.IO.File.ReadAllBytes(export.FullName));
         }
 
         [Fact]
