@@ -20,7 +20,7 @@ namespace waste.chemicals.inspection.app.Models
         /// A cell may hold several values separated by ";": they are shown one per line. An empty
         /// cell shows "-", so a detail heading never stands alone.
         /// </summary>
-        private static string AsString(string value) =>
+        internal static string AsString(string value) =>
             string.IsNullOrEmpty(value) ? "-" : string.Join("\n", value.Split(';').Select(v => v.Trim()));
     }
 }

@@ -1,5 +1,3 @@
-using System.Linq;
-
 namespace waste.chemicals.inspection.app.Models
 {
     public class WasteListItem
@@ -9,14 +7,8 @@ namespace waste.chemicals.inspection.app.Models
         public string Description { get; set; }
         public string FootNote { get; set; }
         public string Source { get; set; }
-        public string CustomCodesAsString => AsString(CustomCodes);
-        public string FootNoteAsString => AsString(FootNote);
-
-        /// <summary>
-        /// A cell may hold several values separated by ";": they are shown one per line, as the
-        /// HS codes are. An empty cell shows "-", so a detail heading never stands alone.
-        /// </summary>
-        private static string AsString(string value) =>
-            string.IsNullOrEmpty(value) ? "-" : string.Join("\n", value.Split(';').Select(v => v.Trim()));
+        // Shown as the HS codes are: one value per line, "-" for an empty cell.
+        public string CustomCodesAsString => HsCodeItem.AsString(CustomCodes);
+        public string FootNoteAsString => HsCodeItem.AsString(FootNote);
     }
 }
