@@ -19,6 +19,8 @@ namespace waste.chemicals.inspection.app.Tests
     {
         static IEnumerable<T> All<T>(Element root) => root.Descendants().OfType<T>();
 
+        static bool Shown(Element element) => !(element is VisualElement view) || view.IsVisible && Shown(view.Parent);
+
         /// <summary>
         /// Opens the waste guidance at its first category from Home and waits for its contents.
         /// </summary>
@@ -90,6 +92,9 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.True(((FlowItem)item.BindingContext).IsExpanded);
             OpenSection(first, "Movement document");
             Assert.False(((FlowItem)item.BindingContext).IsExpanded);
+            // An item with documents and no contents still lists its documents.
+            var forms = OpenSection(first, "Annex forms");
+            Assert.Contains(All<Label>(forms), l => l.Text == "Inspection manual" && Shown(l));
 
             OpenSection(tab, "Physical inspection");
             Assert.False(firstItem.IsExpanded);

@@ -12,6 +12,8 @@ namespace waste.chemicals.inspection.app.Controls
 		private void PopulateList()
 		{
 			_layout.Children.Clear();
+			if (ItemsSource == null)
+				return;
 
 			foreach (object item in ItemsSource)
             {
@@ -45,10 +47,12 @@ namespace waste.chemicals.inspection.app.Controls
 		}
 		public AccordionExample()
 		{
+			Content = _layout;
 		}
 
-		public AccordionExample(DataTemplate itemTemplate)
+		public AccordionExample(DataTemplate itemTemplate) : this()
 		{
+			Template = itemTemplate;
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace waste.chemicals.inspection.app.Controls
         #region BindableProperty
 
         public static readonly BindableProperty IsExpandedProperty =
-            BindableProperty.Create(nameof(IsExpanded), typeof(object), typeof(DropdownImage), default(object), BindingMode.OneWay, default, IsExpandedPropertyChanged);
+            BindableProperty.Create(nameof(IsExpanded), typeof(bool), typeof(DropdownImage), default(bool), BindingMode.OneWay, default, IsExpandedPropertyChanged);
 
         #endregion
 

@@ -52,19 +52,26 @@ namespace waste.chemicals.inspection.app.Controls
             if (slv.ItemTemplate != null)
             {
                 slv.BuildLayout();
-                // Removing before adding keeps at most one handler on the new collection, even if
-                // the same instance is assigned again.
-                if (pNewVal is INotifyCollectionChanged)
-                {
-                    (pNewVal as INotifyCollectionChanged).CollectionChanged -= slv.OnCollectionChanged;
-                    (pNewVal as INotifyCollectionChanged).CollectionChanged += slv.OnCollectionChanged;
-                }
+            }
+            // The list stops following the collection it replaces.
+            if (pOldVal is INotifyCollectionChanged)
+            {
+                (pOldVal as INotifyCollectionChanged).CollectionChanged -= slv.OnCollectionChanged;
+            }
+            // Removing before adding keeps at most one handler on the new collection, even if
+            // the same instance is assigned again.
+            if (pNewVal is INotifyCollectionChanged)
+            {
+                (pNewVal as INotifyCollectionChanged).CollectionChanged -= slv.OnCollectionChanged;
+                (pNewVal as INotifyCollectionChanged).CollectionChanged += slv.OnCollectionChanged;
             }
         }
 
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs notifyCollectionChangedEventArgs)
         {
-            BuildLayout();
+            // Before a template is set there is nothing to build the items with.
+            if (ItemTemplate != null)
+                BuildLayout();
         }
         
         public void BuildLayout()

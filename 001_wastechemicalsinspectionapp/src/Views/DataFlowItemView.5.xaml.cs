@@ -41,10 +41,9 @@ namespace waste.chemicals.inspection.app.Views
 				var __stackLayout3 = new StackLayout();
 				var __stackLayout2 = new StackLayout();
 				var __stackLayout = new StackLayout();
-				// This layout wraps both the go-to row with the contents list and the documents
-				// section. While HasContent is false, the documents are hidden as well, whatever
-				// HasDocuments says.
-				__stackLayout2.SetBinding(VisualElement.IsVisibleProperty, "HasContent");
+				// This layout wraps the go-to row with the contents list, and hides while HasContent
+				// is false; the documents section beside it follows HasDocuments.
+				__stackLayout.SetBinding(VisualElement.IsVisibleProperty, "HasContent");
 
 				var __grid = new Grid();
 				__grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });

@@ -8,7 +8,7 @@ namespace waste.chemicals.inspection.app.Views
 {
     public partial class DataFlowItemView : ContentPage
     {
-        object LoadImageItemTemplate()
+        object LoadImageItemTemplate(object carousel)
         {
             var layout = new StackLayout();
 
@@ -33,10 +33,9 @@ namespace waste.chemicals.inspection.app.Views
             };
             image.DoubleTapped += OnDoubleTapped;
             image.SetBinding(CustomImage.SourceProperty, "Source");
-            // The tag is bound to the carousel's view-model image list, not to this item, so
-            // OnDoubleTapped's ToString() on it yields whatever that list's ToString returns
-            // rather than this photo's source.
-            image.SetBinding(CustomImage.TagProperty, new Binding("BindingContext.Images", source: FindByName("CarouselControl")));
+            // The tag is bound to the full image list of the carousel's binding context, so
+            // OnDoubleTapped can open the viewer on all of them, starting at this one.
+            image.SetBinding(CustomImage.TagProperty, new Binding("BindingContext.Images", source: carousel));
             layout.Children.Add(image);
 
             return layout;
