@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Android.App;
@@ -236,9 +237,12 @@ namespace Android.OS
 
     public class Handler
     {
+        /// <summary>
+        /// As on a phone, an exception the callback throws ends the app.
+        /// </summary>
         public bool PostDelayed(Action action, long delayMillis)
         {
-            Task.Delay(TimeSpan.FromMilliseconds(delayMillis)).ContinueWith(_ => action());
+            Task.Delay(TimeSpan.FromMilliseconds(delayMillis)).ContinueWith(_ => ThreadPool.QueueUserWorkItem(__ => action()));
             return true;
         }
     }

@@ -120,9 +120,13 @@ namespace waste.chemicals.inspection.app.Tests
         {
             Phone.Start();
 
-            var control = Render<DroidSearchBarRenderer>(new SearchBar { PlaceholderColor = Color.Gray }).Control;
+            var renderer = Render<DroidSearchBarRenderer>(new SearchBar { PlaceholderColor = Color.Gray });
+            var control = renderer.Control;
 
             var icon = (Android.Widget.ImageView)control.FindViewById(control.Resources.GetIdentifier("android:id/search_mag_icon", null, null));
+            Assert.Equal(Color.Gray.ToAndroid(), icon.ColorFilter);
+            // Detached, the renderer has no element to take a colour from.
+            renderer.SetElement(null);
             Assert.Equal(Color.Gray.ToAndroid(), icon.ColorFilter);
         }
 
@@ -139,6 +143,13 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.Equal(0, tabs.SelectedTabPosition);
             await Phone.Until(() => tabs.SelectedTabPosition == 2);
             Assert.True(watch.ElapsedMilliseconds >= 190);
+
+            // A page gone before the tab is selected leaves the strip as it is (the phone would
+            // end the app on an exception in the callback).
+            page.CurrentPage = page.Children[0];
+            page.Children.Clear();
+            await Task.Delay(400);
+            Assert.Equal(2, tabs.SelectedTabPosition);
         }
     }
 }

@@ -28,14 +28,14 @@ namespace waste.chemicals.inspection.app.Droid.Controls
                 // page lookup reflect the state at that time.
                 handler.PostDelayed(() =>
                 {
-                    // IndexOf gives -1 when CurrentPage is not among Children.
                     if (_tabbedPage == null || tabLayout == null)
                         return;
 
-                    // selecting the currentpage page after 200 miliseconds
+                    // selecting the currentpage page after 200 miliseconds; IndexOf gives -1, and
+                    // there is no tab, when CurrentPage is no longer among Children.
                     tabLayout
                         .GetTabAt(_tabbedPage.Children.IndexOf(_tabbedPage.CurrentPage))
-                        .Select();
+                        ?.Select();
                 }, 200);
             }
         }

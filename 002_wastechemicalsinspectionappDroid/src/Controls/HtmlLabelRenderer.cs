@@ -58,6 +58,7 @@ namespace waste.chemicals.inspection.app.Droid.Controls
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            base.OnElementPropertyChanged(sender, e);
             // Any property change rebuilds the whole text from Element.Text.
             OnElementChanged(new ElementChangedEventArgs<Label>(null,this.Element));
         }

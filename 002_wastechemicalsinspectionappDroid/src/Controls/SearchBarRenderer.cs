@@ -15,6 +15,9 @@ namespace waste.chemicals.inspection.app.Droid.Controls
         protected override void OnElementChanged(ElementChangedEventArgs<SearchBar> e)
         {
             base.OnElementChanged(e);
+            // A detached renderer has no element to take the colour from.
+            if (e.NewElement == null)
+                return;
 
             // Looks the platform search icon up by name; GetIdentifier returns 0 when it is
             // absent, hence the check.
