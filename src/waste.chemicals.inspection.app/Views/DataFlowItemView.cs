@@ -1,99 +1,123 @@
-using CarouselView.FormsPlugin.Abstractions;
+using System;
+using System.Linq;
+using System.Collections.Generic;
 
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
 
-using waste.chemicals.inspection.app;
-using waste.chemicals.inspection.app.Controls;
 using waste.chemicals.inspection.app.Models;
 using waste.chemicals.inspection.app.ViewModels;
+using waste.chemicals.inspection.app.Controls;
+using waste.chemicals.inspection.app.Interfaces;
 
 namespace waste.chemicals.inspection.app.Views
 {
-	public partial class DataFlowItemView : ContentPage
-	{
-		#region Content (list) layout
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class DataFlowItemView : ContentPage
+    {
+        public DataFlowItemView()
+        {
+            InitializeComponent();
+        }
 
-		/// <summary>
-		/// Builds the list cell for one entry: the text and the image carousel share one grid cell,
-		/// and the HasImages bindings make exactly one of them visible.
-		/// </summary>
-		private object CreateContentItemCell()
-		{
-			var bodyLabel = new HtmlLabel
-			{
-				Margin = new Thickness(5),
-				FontSize = 14,
-				HorizontalOptions = LayoutOptions.StartAndExpand,
-				TextColor = Color.Black
-			};
-			bodyLabel.SetBinding(VisualElement.IsVisibleProperty,
-				new Binding("HasImages", converter: (IValueConverter)FindStaticResource("InverseBoolConverter")));
-			bodyLabel.SetBinding(Label.TextProperty, "Body");
+        void OnItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            if (!(e.Item is Document document)) return;
 
-			var imageCarousel = new CarouselViewControl
-			{
-				StyleId = "CarouselControl",
-				CurrentPageIndicatorTintColor = (Color)FindStaticResource("DefaultCurrentPageIndicatorTintColor"),
-				HeightRequest = 200,
-				HorizontalOptions = LayoutOptions.Center,
-				IndicatorsTintColor = (Color)FindStaticResource("DefaultIndicatorsTintColor")
-			};
-			imageCarousel.SetBinding(VisualElement.IsVisibleProperty, "HasImages");
-			imageCarousel.SetBinding(CarouselViewControl.ItemsSourceProperty, "Images");
-			// The carousel starts on the first image.
-			imageCarousel.Position = 0;
-			imageCarousel.ShowArrows = true;
-			imageCarousel.ShowIndicators = true;
-			imageCarousel.WidthRequest = 200;
-			imageCarousel.ItemTemplate = new DataTemplate(() => CreateImageTemplate(imageCarousel));
+            DependencyService.Get<IDocument>().Open(document.Id, document.Type);
+        }
 
-			var contentGrid = new Grid();
-			contentGrid.Children.Add(bodyLabel);
-			contentGrid.Children.Add(imageCarousel);
+        void OnLookTapped(object sender, EventArgs e)
+        {
+            FlowItem flowItem;
+            // Tag holds either a FlowItem or a FlowViewModel; any other value does nothing.
+            if (!(((CustomImage)sender).Tag is FlowItem))
+            {
+                var viewModel = ((CustomImage)sender).Tag as FlowViewModel;
+                if (viewModel == null) return;
 
-			var flowButton = new Button
-			{
-				BackgroundColor = (Color)FindStaticResource("FormFlowAccentColor")
-			};
-			flowButton.Clicked += OnFlowClicked;
-			flowButton.SetBinding(VisualElement.IsVisibleProperty, "HasFormFlow");
-			// Binds through FormFlow, so entries without one show no title.
-			flowButton.SetBinding(Button.TextProperty, "FormFlow.Title");
+                // The view model's fields are copied into a FlowItem so EyeView always receives
+                // one type.
+                flowItem = new FlowItem
+                {
+                    Header = viewModel.Header,
+                    Contents = viewModel.Contents,
+                    Items = viewModel.Items,
+                    Documents = viewModel.Documents,
+                };
+            }
+            else
+            {
+                flowItem = (FlowItem)((CustomImage)sender).Tag;
+            }
 
-			var itemLayout = new StackLayout();
-			itemLayout.Children.Add(contentGrid);
-			itemLayout.Children.Add(flowButton);
+            var page = new NavigationPage(new EyeView { ViewModel = { Data = flowItem } })
+            {
+                BarTextColor = Color.White
+            };
 
-			var cell = new ViewCell
-			{
-				View = itemLayout
-			};
+            Navigation.PushModalAsync(page, true);
+        }
 
-			// The cell gets its own name scope so that "CarouselControl" resolves to this cell's
-			// carousel and not to one in another cell.
-			var nameScope = new NameScope();
-			NameScope.SetNameScope(cell, nameScope);
-			((INameScope)nameScope).RegisterName("CarouselControl", imageCarousel);
+        void OnPickerBindingContextChanged(object sender, EventArgs e)
+        {
+            var picker = sender as Picker;
+            if (picker == null) return;
 
-			return cell;
-		}
+            // Each new binding context resets the picker to its first entry, which raises
+            // SelectedIndexChanged and scrolls to that section.
+            picker.SelectedIndex = 0;
+        }
 
-		/// <summary>
-		/// Page resources win over application resources. A key missing from both makes the
-		/// application lookup throw instead of returning null.
-		/// </summary>
-		private object FindStaticResource(string key)
-		{
-			object value;
-			if (Resources != null && Resources.TryGetValue(key, out value))
-			{
-				return value;
-			}
+        void OnPickerSelectedIndexChanged(object sender, EventArgs e)
+        {
+            var picker = sender as Picker;
+            if (picker?.SelectedItem == null) return;
 
-			return Application.Current.Resources[key];
-		}
+            // Climbs two levels above the picker and takes the first StackLayoutList below there;
+            // First throws if that subtree has none.
+            var layout = ((Element)picker).Parent.Parent.Descendants().Where(d => d is StackLayoutList).Cast<StackLayoutList>().First();
 
-		#endregion
-	}
+            foreach (var child in layout.Children)
+            {
+                // Sections are matched by comparing each child's Content.Id with the picker's
+                // selected string.
+                if ((((BindableObject)child).BindingContext as Content)?.Id != picker.SelectedItem as string) continue;
+
+                MainScroll.ScrollToAsync(child, ScrollToPosition.Center, true);
+                // Only the first matching section is scrolled to.
+                break;
+            }
+        }
+
+        void OnFlowClicked(object sender, EventArgs e)
+        {
+            var content = ((Button)sender).BindingContext as Content;
+            var page = new NavigationPage(new FormView { ViewModel = { Data = content?.FormFlow }, BackgroundColor = BackgroundColor })
+            {
+                BarTextColor = Color.White
+            };
+
+            Navigation.PushModalAsync(page, true);
+        }
+
+        void OnDoubleTapped(object sender, EventArgs e)
+        {
+            if (!(sender is CustomImage image)) return;
+
+            // Images and ImageIndex are static and are set before the ImageView is built.
+            ImageView.Images = image.Tag as IList<ImageItem>;
+            if (ImageView.Images == null) return;
+
+            // IndexOf gives -1 when the tapped item is not in the list.
+            ImageView.ImageIndex = ImageView.Images.IndexOf(((BindableObject)image).BindingContext as ImageItem);
+
+            var page = new NavigationPage(new ImageView())
+            {
+                BarTextColor = Color.White
+            };
+
+            Navigation.PushModalAsync(page, true);
+        }
+    }
 }
