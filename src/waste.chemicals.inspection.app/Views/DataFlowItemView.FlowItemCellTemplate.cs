@@ -11,41 +11,41 @@ public partial class DataFlowItemView : global::Xamarin.Forms.ContentPage {
             
             internal sealed partial class FlowItemCellTemplate : TemplateLoader {
                 internal object LoadDataTemplate() {
-                    global::Xamarin.Forms.Binding binding = new global::Xamarin.Forms.Binding();
-                    global::Xamarin.Forms.Binding binding1 = new global::Xamarin.Forms.Binding();
+                    global::Xamarin.Forms.Binding labelVisibleBinding = new global::Xamarin.Forms.Binding();
+                    global::Xamarin.Forms.Binding bodyBinding = new global::Xamarin.Forms.Binding();
                     global::waste.chemicals.inspection.app.Controls.HtmlLabel label = new global::waste.chemicals.inspection.app.Controls.HtmlLabel();
-                    global::Xamarin.Forms.Binding binding2 = new global::Xamarin.Forms.Binding();
-                    global::Xamarin.Forms.Binding binding3 = new global::Xamarin.Forms.Binding();
+                    global::Xamarin.Forms.Binding carouselVisibleBinding = new global::Xamarin.Forms.Binding();
+                    global::Xamarin.Forms.Binding imagesBinding = new global::Xamarin.Forms.Binding();
                     global::CarouselView.FormsPlugin.Abstractions.CarouselViewControl carouselControl = new global::CarouselView.FormsPlugin.Abstractions.CarouselViewControl();
                     global::Xamarin.Forms.Grid grid = new global::Xamarin.Forms.Grid();
-                    global::Xamarin.Forms.Binding binding4 = new global::Xamarin.Forms.Binding();
-                    global::Xamarin.Forms.Binding binding5 = new global::Xamarin.Forms.Binding();
+                    global::Xamarin.Forms.Binding buttonVisibleBinding = new global::Xamarin.Forms.Binding();
+                    global::Xamarin.Forms.Binding formFlowTitleBinding = new global::Xamarin.Forms.Binding();
                     global::Xamarin.Forms.Button button = new global::Xamarin.Forms.Button();
                     global::Xamarin.Forms.StackLayout stackLayout = new global::Xamarin.Forms.StackLayout();
                     global::Xamarin.Forms.ViewCell viewCell = new global::Xamarin.Forms.ViewCell();
                     global::Xamarin.Forms.Internals.NameScope nameScope = new global::Xamarin.Forms.Internals.NameScope();
                     global::Xamarin.Forms.Internals.NameScope.SetNameScope(viewCell, nameScope);
                     ((global::Xamarin.Forms.Internals.INameScope)nameScope).RegisterName("CarouselControl", carouselControl);
-                    if ((carouselControl.StyleId == null)) {
+                    if (carouselControl.StyleId == null) {
                         carouselControl.StyleId = "CarouselControl";
                     }
                     label.Margin = new global::Xamarin.Forms.Thickness(5);
-                    label.FontSize = ((double)(new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("14")));
-                    binding.Converter = ((global::Xamarin.Forms.IValueConverter)(FindResource("InverseBoolConverter")));
-                    binding.Path = "HasImages";
-                    label.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, binding);
-                    binding1.Path = "Body";
-                    label.SetBinding(global::Xamarin.Forms.Label.TextProperty, binding1);
+                    label.FontSize = 14;
+                    labelVisibleBinding.Converter = ((global::Xamarin.Forms.IValueConverter)(FindResource("InverseBoolConverter")));
+                    labelVisibleBinding.Path = "HasImages";
+                    label.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, labelVisibleBinding);
+                    bodyBinding.Path = "Body";
+                    label.SetBinding(global::Xamarin.Forms.Label.TextProperty, bodyBinding);
                     label.TextColor = global::Xamarin.Forms.Color.Black;
                     grid.Children.Add(label);
                     carouselControl.CurrentPageIndicatorTintColor = ((global::Xamarin.Forms.Color)(FindResource("DefaultCurrentPageIndicatorTintColor")));
                     carouselControl.HeightRequest = 200;
                     carouselControl.HorizontalOptions = global::Xamarin.Forms.LayoutOptions.Center;
                     carouselControl.IndicatorsTintColor = global::Xamarin.Forms.Color.Black;
-                    binding2.Path = "HasImages";
-                    carouselControl.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, binding2);
-                    binding3.Path = "Images";
-                    carouselControl.SetBinding(global::CarouselView.FormsPlugin.Abstractions.CarouselViewControl.ItemsSourceProperty, binding3);
+                    carouselVisibleBinding.Path = "HasImages";
+                    carouselControl.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, carouselVisibleBinding);
+                    imagesBinding.Path = "Images";
+                    carouselControl.SetBinding(global::CarouselView.FormsPlugin.Abstractions.CarouselViewControl.ItemsSourceProperty, imagesBinding);
                     carouselControl.Position = 0;
                     carouselControl.ShowArrows = true;
                     carouselControl.ShowIndicators = true;
@@ -67,10 +67,10 @@ public partial class DataFlowItemView : global::Xamarin.Forms.ContentPage {
                     button.Margin = new global::Xamarin.Forms.Thickness(5);
                     button.BackgroundColor = ((global::Xamarin.Forms.Color)(FindResource("FormFlowAccentColor")));
                     button.Clicked += root.OnFlowClicked;
-                    binding4.Path = "HasFormFlow";
-                    button.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, binding4);
-                    binding5.Path = "FormFlow.Title";
-                    button.SetBinding(global::Xamarin.Forms.Button.TextProperty, binding5);
+                    buttonVisibleBinding.Path = "HasFormFlow";
+                    button.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, buttonVisibleBinding);
+                    formFlowTitleBinding.Path = "FormFlow.Title";
+                    button.SetBinding(global::Xamarin.Forms.Button.TextProperty, formFlowTitleBinding);
                     stackLayout.Children.Add(button);
                     viewCell.View = stackLayout;
                     return viewCell;

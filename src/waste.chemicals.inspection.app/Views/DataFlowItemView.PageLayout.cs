@@ -109,7 +109,7 @@ namespace waste.chemicals.inspection.app.Views
             Grid.SetRow(accordion, 1);
             accordion.SetBinding(Accordion.ItemsSourceProperty, new Binding("Items"));
             accordion.SetValue(Accordion.HeaderTemplateProperty, CreateGroupHeaderTemplate());
-            accordion.SetValue(Accordion.ContentTemplateProperty, new DataTemplate(new ai { root = this }.LoadDataTemplate));
+            accordion.SetValue(Accordion.ContentTemplateProperty, new DataTemplate(new SectionCellLoader { root = this }.LoadDataTemplate));
 
             var activityIndicator = new ActivityIndicator
             {

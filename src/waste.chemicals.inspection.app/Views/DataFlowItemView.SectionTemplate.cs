@@ -8,51 +8,51 @@ namespace waste.chemicals.inspection.app.Views
 {
 	public partial class DataFlowItemView : ContentPage
 	{
-		private sealed partial class ai
+		private sealed partial class SectionCellLoader
 		{
 			internal object LoadDataTemplate()
 			{
-				var xmRoot = new ViewCell();
-				var __ns = new NameScope();
-				NameScope.SetNameScope(xmRoot, __ns);
-				var ContentList = new StackLayoutList();
-				((INameScope)__ns).RegisterName("ContentList", ContentList);
+				var cell = new ViewCell();
+				var nameScope = new NameScope();
+				NameScope.SetNameScope(cell, nameScope);
+				var contentList = new StackLayoutList();
+				((INameScope)nameScope).RegisterName("ContentList", contentList);
 				// A StyleId that is already set is kept, and the registered name is used only as a
 				// fallback.
-				if (ContentList.StyleId == null)
-					ContentList.StyleId = "ContentList";
+				if (contentList.StyleId == null)
+					contentList.StyleId = "ContentList";
 
-				var __frame = new RoundedBorder();
-				__frame.Padding = new Thickness(2);
-				__frame.SetValue(Frame.CornerRadiusProperty, 5f);
+				var border = new RoundedBorder();
+				border.Padding = new Thickness(2);
+				border.SetValue(Frame.CornerRadiusProperty, 5f);
 				// The resource must hold a Color, because a value of any other type makes this
 				// cast throw.
-				__frame.InnerColor = (Color)FindResource("DefaultInnerColor");
-				__frame.OutlineColor = (Color)FindResource("DefaultBorderColor");
+				border.InnerColor = (Color)FindResource("DefaultInnerColor");
+				border.OutlineColor = (Color)FindResource("DefaultBorderColor");
 
 				// Platforms not listed here get the default Thickness, so the frame has no margin
 				// there.
-				var __frameMargin = new OnPlatform<Thickness>();
-				__frameMargin.Platforms.Add(new On { Platform = new List<string> { "Android" }, Value = FindResource("AndroidFrameMargin") });
-				__frameMargin.Platforms.Add(new On { Platform = new List<string> { "iOS" }, Value = FindResource("IosFrameMargin") });
-				__frameMargin.Platforms.Add(new On { Platform = new List<string> { "UWP" }, Value = FindResource("WindowsFrameMargin") });
-				__frame.Margin = __frameMargin;
+				var borderMargin = new OnPlatform<Thickness>();
+				borderMargin.Platforms.Add(new On { Platform = new List<string> { "Android" }, Value = FindResource("AndroidFrameMargin") });
+				borderMargin.Platforms.Add(new On { Platform = new List<string> { "iOS" }, Value = FindResource("IosFrameMargin") });
+				borderMargin.Platforms.Add(new On { Platform = new List<string> { "UWP" }, Value = FindResource("WindowsFrameMargin") });
+				border.Margin = borderMargin;
 
-				var __stackLayout3 = new StackLayout();
-				var __stackLayout2 = new StackLayout();
-				var __stackLayout = new StackLayout();
+				var sectionLayout = new StackLayout();
+				var innerLayout = new StackLayout();
+				var contentsLayout = new StackLayout();
 				// This layout wraps the go-to row with the contents list, and hides while HasContent
 				// is false; the documents section beside it follows HasDocuments.
-				__stackLayout.SetBinding(VisualElement.IsVisibleProperty, "HasContent");
+				contentsLayout.SetBinding(VisualElement.IsVisibleProperty, "HasContent");
 
-				var __grid = new Grid();
-				__grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-				__grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+				var headerGrid = new Grid();
+				headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+				headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 				// The star column takes the remaining width, which the picker fills after the icon
 				// and label keep their natural sizes.
-				__grid.ColumnDefinitions.Add(new ColumnDefinition());
+				headerGrid.ColumnDefinitions.Add(new ColumnDefinition());
 
-				var __image = new CustomImage
+				var lookImage = new CustomImage
 				{
 					Margin = new Thickness(5, 5, 0, 5),
 					Aspect = Aspect.AspectFit,
@@ -62,14 +62,14 @@ namespace waste.chemicals.inspection.app.Views
 					VerticalOptions = LayoutOptions.Center,
 					WidthRequest = 24
 				};
-				Grid.SetColumn(__image, 0);
+				Grid.SetColumn(lookImage, 0);
 				// Binding to "." puts the whole item into Tag, so the tap handler receives the
 				// item rather than a single property of it.
-				__image.SetBinding(CustomImage.TagProperty, ".");
-				__image.Tapped += root.OnLookTapped;
-				__grid.Children.Add(__image);
+				lookImage.SetBinding(CustomImage.TagProperty, ".");
+				lookImage.Tapped += root.OnLookTapped;
+				headerGrid.Children.Add(lookImage);
 
-				var __label = new Label
+				var goToLabel = new Label
 				{
 					Margin = new Thickness(5, 0),
 					FontSize = 18,
@@ -77,42 +77,42 @@ namespace waste.chemicals.inspection.app.Views
 					TextColor = Color.Black,
 					VerticalTextAlignment = TextAlignment.Center
 				};
-				Grid.SetColumn(__label, 1);
+				Grid.SetColumn(goToLabel, 1);
 				// The label and the picker share HasContentIds, so the caption never shows without
 				// the picker.
-				__label.SetBinding(VisualElement.IsVisibleProperty, "HasContentIds");
-				__grid.Children.Add(__label);
+				goToLabel.SetBinding(VisualElement.IsVisibleProperty, "HasContentIds");
+				headerGrid.Children.Add(goToLabel);
 
-				var __picker = new Picker
+				var contentPicker = new Picker
 				{
 					Margin = new Thickness(0, 5, 5, 0),
 					HorizontalOptions = LayoutOptions.Fill,
 					TextColor = Color.Black,
 					VerticalOptions = LayoutOptions.Center
 				};
-				Grid.SetColumn(__picker, 2);
-				__picker.BindingContextChanged += root.OnPickerBindingContextChanged;
-				__picker.SetBinding(VisualElement.IsVisibleProperty, "HasContentIds");
-				__picker.SetBinding(Picker.ItemsSourceProperty, "ContentIds");
-				__picker.SelectedIndexChanged += root.OnPickerSelectedIndexChanged;
-				__grid.Children.Add(__picker);
-				__stackLayout.Children.Add(__grid);
+				Grid.SetColumn(contentPicker, 2);
+				contentPicker.BindingContextChanged += root.OnPickerBindingContextChanged;
+				contentPicker.SetBinding(VisualElement.IsVisibleProperty, "HasContentIds");
+				contentPicker.SetBinding(Picker.ItemsSourceProperty, "ContentIds");
+				contentPicker.SelectedIndexChanged += root.OnPickerSelectedIndexChanged;
+				headerGrid.Children.Add(contentPicker);
+				contentsLayout.Children.Add(headerGrid);
 
-				ContentList.SetBinding(VisualElement.IsVisibleProperty, "HasContent");
-				ContentList.ItemTapped += root.OnItemTapped;
-				ContentList.SetBinding(StackLayoutList.ItemsSourceProperty, "Contents");
-				var __contentTemplate = new DataTemplate();
-				var __contentLoader = new aj
+				contentList.SetBinding(VisualElement.IsVisibleProperty, "HasContent");
+				contentList.ItemTapped += root.OnItemTapped;
+				contentList.SetBinding(StackLayoutList.ItemsSourceProperty, "Contents");
+				var contentTemplate = new DataTemplate();
+				var contentLoader = new ContentCellLoader
 				{
-					parentValues = WithParents(__contentTemplate, ContentList, __stackLayout, __stackLayout2, __stackLayout3, __frame, xmRoot),
+					parentValues = WithParents(contentTemplate, contentList, contentsLayout, innerLayout, sectionLayout, border, cell),
 					root = root
 				};
-				((IDataTemplate)__contentTemplate).LoadTemplate = __contentLoader.LoadDataTemplate;
-				ContentList.SetValue(StackLayoutList.ItemTemplateProperty, __contentTemplate);
-				__stackLayout.Children.Add(ContentList);
-				__stackLayout2.Children.Add(__stackLayout);
+				((IDataTemplate)contentTemplate).LoadTemplate = contentLoader.LoadDataTemplate;
+				contentList.SetValue(StackLayoutList.ItemTemplateProperty, contentTemplate);
+				contentsLayout.Children.Add(contentList);
+				innerLayout.Children.Add(contentsLayout);
 
-				var __documentsLabel = new Label
+				var documentsLabel = new Label
 				{
 					Margin = new Thickness(5, 0, 0, 0),
 					FontAttributes = FontAttributes.Bold,
@@ -120,59 +120,59 @@ namespace waste.chemicals.inspection.app.Views
 					Text = "Documents:",
 					TextColor = Color.Black
 				};
-				__documentsLabel.SetBinding(VisualElement.IsVisibleProperty, "HasDocuments");
-				__stackLayout2.Children.Add(__documentsLabel);
+				documentsLabel.SetBinding(VisualElement.IsVisibleProperty, "HasDocuments");
+				innerLayout.Children.Add(documentsLabel);
 
-				var __documentsList = new StackLayoutList();
-				__documentsList.SetBinding(VisualElement.IsVisibleProperty, "HasDocuments");
+				var documentsList = new StackLayoutList();
+				documentsList.SetBinding(VisualElement.IsVisibleProperty, "HasDocuments");
 				// The documents list and the contents list use the same tap handler, so it must
 				// handle items from either list.
-				__documentsList.ItemTapped += root.OnItemTapped;
-				__documentsList.SetBinding(StackLayoutList.ItemsSourceProperty, "Documents");
-				var __documentTemplate = new DataTemplate();
-				var __documentLoader = new al
+				documentsList.ItemTapped += root.OnItemTapped;
+				documentsList.SetBinding(StackLayoutList.ItemsSourceProperty, "Documents");
+				var documentTemplate = new DataTemplate();
+				var documentLoader = new DocumentCellLoader
 				{
-					parentValues = WithParents(__documentTemplate, __documentsList, __stackLayout2, __stackLayout3, __frame, xmRoot),
+					parentValues = WithParents(documentTemplate, documentsList, innerLayout, sectionLayout, border, cell),
 					root = root
 				};
-				((IDataTemplate)__documentTemplate).LoadTemplate = __documentLoader.LoadDataTemplate;
-				__documentsList.SetValue(StackLayoutList.ItemTemplateProperty, __documentTemplate);
-				__stackLayout2.Children.Add(__documentsList);
-				__stackLayout3.Children.Add(__stackLayout2);
+				((IDataTemplate)documentTemplate).LoadTemplate = documentLoader.LoadDataTemplate;
+				documentsList.SetValue(StackLayoutList.ItemTemplateProperty, documentTemplate);
+				innerLayout.Children.Add(documentsList);
+				sectionLayout.Children.Add(innerLayout);
 
-				var __accordion = new Accordion
+				var accordion = new Accordion
 				{
 					HorizontalOptions = LayoutOptions.FillAndExpand,
 					VerticalOptions = LayoutOptions.FillAndExpand
 				};
-				__accordion.SetBinding(Accordion.ItemsSourceProperty, "Items");
+				accordion.SetBinding(Accordion.ItemsSourceProperty, "Items");
 				// The value is a double because SpacingProperty is typed as double, and a boxed
 				// float or int would not match it.
-				__accordion.SetValue(StackLayout.SpacingProperty, 2d);
+				accordion.SetValue(StackLayout.SpacingProperty, 2d);
 
-				var __headerTemplate = new DataTemplate();
-				var __headerLoader = new am
+				var headerTemplate = new DataTemplate();
+				var headerLoader = new GroupHeaderLoader
 				{
-					parentValues = WithParents(__headerTemplate, __accordion, __stackLayout3, __frame, xmRoot),
+					parentValues = WithParents(headerTemplate, accordion, sectionLayout, border, cell),
 					root = root
 				};
-				((IDataTemplate)__headerTemplate).LoadTemplate = __headerLoader.LoadDataTemplate;
-				__accordion.SetValue(Accordion.HeaderTemplateProperty, __headerTemplate);
+				((IDataTemplate)headerTemplate).LoadTemplate = headerLoader.LoadDataTemplate;
+				accordion.SetValue(Accordion.HeaderTemplateProperty, headerTemplate);
 
-				var __itemTemplate = new DataTemplate();
-				var __itemLoader = new ai
+				var itemTemplate = new DataTemplate();
+				var itemLoader = new SectionCellLoader
 				{
-					parentValues = WithParents(__itemTemplate, __accordion, __stackLayout3, __frame, xmRoot),
+					parentValues = WithParents(itemTemplate, accordion, sectionLayout, border, cell),
 					root = root
 				};
-				((IDataTemplate)__itemTemplate).LoadTemplate = __itemLoader.LoadDataTemplate;
-				__accordion.SetValue(Accordion.ContentTemplateProperty, __itemTemplate);
-				__stackLayout3.Children.Add(__accordion);
+				((IDataTemplate)itemTemplate).LoadTemplate = itemLoader.LoadDataTemplate;
+				accordion.SetValue(Accordion.ContentTemplateProperty, itemTemplate);
+				sectionLayout.Children.Add(accordion);
 
-				__frame.SetValue(ContentView.ContentProperty, __stackLayout3);
+				border.SetValue(ContentView.ContentProperty, sectionLayout);
 				// The frame becomes the cell's view only after all of its children are attached.
-				xmRoot.View = __frame;
-				return xmRoot;
+				cell.View = border;
+				return cell;
 			}
 
 			private object FindResource(string key)
@@ -201,11 +201,12 @@ namespace waste.chemicals.inspection.app.Views
 			}
 		}
 
-		// The loaders share the parent chain and page; aj, al and am hand on to the page's builders.
+		// The loaders share the parent chain and page; ContentCellLoader, DocumentCellLoader and
+		// GroupHeaderLoader hand on to the page's builders.
 		private class TemplateLoader { internal object[] parentValues = new object[0]; internal DataFlowItemView root; }
-		private sealed partial class ai : TemplateLoader { }
-		private sealed class aj : TemplateLoader { internal object LoadDataTemplate() => root.CreateContentItemCell(); }
-		private sealed class al : TemplateLoader { internal object LoadDataTemplate() => root.CreateDocumentCell(); }
-		private sealed class am : TemplateLoader { internal object LoadDataTemplate() => root.CreateGroupHeaderTemplate().CreateContent(); }
+		private sealed partial class SectionCellLoader : TemplateLoader { }
+		private sealed class ContentCellLoader : TemplateLoader { internal object LoadDataTemplate() => root.CreateContentItemCell(); }
+		private sealed class DocumentCellLoader : TemplateLoader { internal object LoadDataTemplate() => root.CreateDocumentCell(); }
+		private sealed class GroupHeaderLoader : TemplateLoader { internal object LoadDataTemplate() => root.CreateGroupHeaderTemplate().CreateContent(); }
 	}
 }
