@@ -10,12 +10,12 @@ namespace waste.chemicals.inspection.app.Annotations
     public enum ImplicitUseKindFlags
     {
         /// <summary>
-        /// Only entity marked with attribute considered used.
+        /// Access, Assign and InstantiatedWithFixedConstructorSignature together.
         /// </summary>
         Default = Access | Assign | InstantiatedWithFixedConstructorSignature,
 
         /// <summary>
-        /// Indicates implicit assignment or read access to all members of decorated type.
+        /// Only entity marked with attribute considered used.
         /// </summary>
         Access = 1,
 

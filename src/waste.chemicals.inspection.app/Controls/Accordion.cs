@@ -46,9 +46,7 @@ namespace waste.chemicals.inspection.app.Controls
 		{
 			// Sum of child heights plus one Spacing each. With Spacing 0, sections of 48 and 200
 			// give 248.
-			var height = Children.Sum(child => child.Height + Spacing);
-
-			HeightRequest = height;
+			HeightRequest = Children.Sum(child => child.Height + Spacing);
 		}
 
 		/// <summary>

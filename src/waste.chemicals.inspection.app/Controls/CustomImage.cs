@@ -23,17 +23,17 @@ namespace waste.chemicals.inspection.app.Controls
 
             // This second recognizer fires only after two taps and feeds OnDoubleTapped, apart
             // from the single-tap recognizer above.
-            var doubleClick = new TapGestureRecognizer
+            var doubleTapGestureRecognizer = new TapGestureRecognizer
             {
                 NumberOfTapsRequired = 2
             };
 
-            doubleClick.Tapped += (sender, args) =>
+            doubleTapGestureRecognizer.Tapped += (sender, args) =>
             {
                 OnDoubleTapped();
             };
             
-            GestureRecognizers.Add(doubleClick);
+            GestureRecognizers.Add(doubleTapGestureRecognizer);
         }
         
         #region BindableProperty
@@ -77,7 +77,7 @@ namespace waste.chemicals.inspection.app.Controls
         
         #endregion
 
-        #region Private Methods
+        #region Protected Methods
 
         /// <summary>
         /// Tapped subscribers run before Command. The command always receives null as its

@@ -36,7 +36,7 @@ namespace waste.chemicals.inspection.app.Controls
 
         #endregion
         
-        #region Private Methods
+        #region Protected Methods
             
         /// <summary>
         /// Event handlers run before the command. The command parameter is always null. Override

@@ -4,7 +4,7 @@ namespace waste.chemicals.inspection.app.Controls
 {
     /// <summary>
     /// ListView whose selector drawable (LocalStyle) and scroll bar the platform renderer sets.
-    /// CustomSelectionMode only describes the look; ItemSelected is raised in every mode.
+    /// Nothing reads CustomSelectionMode; ItemSelected is raised in every mode.
     /// </summary>
     public class CustomListView : ListView
     {

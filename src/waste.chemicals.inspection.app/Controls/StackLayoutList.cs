@@ -38,32 +38,32 @@ namespace waste.chemicals.inspection.app.Controls
             set => SetValue(ItemTemplateProperty, value);
         }
 
-        static void OnItemTemplateChanged(BindableObject pObj, object pOldVal, object pNewVal)
+        static void OnItemTemplateChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (!(pObj is StackLayoutList slv)) return;
-            if(slv.ItemsSource != null)
-                slv.BuildLayout();
+            if (!(bindable is StackLayoutList list)) return;
+            if(list.ItemsSource != null)
+                list.BuildLayout();
         }
 
-        static void OnItemsSourceChanged(BindableObject pObj, object pOldVal, object pNewVal)
+        static void OnItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (!(pObj is StackLayoutList slv)) return;
+            if (!(bindable is StackLayoutList list)) return;
             // Building needs both a source and a template, so either property may be set first.
-            if (slv.ItemTemplate != null)
+            if (list.ItemTemplate != null)
             {
-                slv.BuildLayout();
+                list.BuildLayout();
             }
             // The list stops following the collection it replaces.
-            if (pOldVal is INotifyCollectionChanged)
+            if (oldValue is INotifyCollectionChanged)
             {
-                (pOldVal as INotifyCollectionChanged).CollectionChanged -= slv.OnCollectionChanged;
+                (oldValue as INotifyCollectionChanged).CollectionChanged -= list.OnCollectionChanged;
             }
             // Removing before adding keeps at most one handler on the new collection, even if
             // the same instance is assigned again.
-            if (pNewVal is INotifyCollectionChanged)
+            if (newValue is INotifyCollectionChanged)
             {
-                (pNewVal as INotifyCollectionChanged).CollectionChanged -= slv.OnCollectionChanged;
-                (pNewVal as INotifyCollectionChanged).CollectionChanged += slv.OnCollectionChanged;
+                (newValue as INotifyCollectionChanged).CollectionChanged -= list.OnCollectionChanged;
+                (newValue as INotifyCollectionChanged).CollectionChanged += list.OnCollectionChanged;
             }
         }
 
@@ -85,11 +85,11 @@ namespace waste.chemicals.inspection.app.Controls
             {
                 // The template must produce a ViewCell, or this cast throws. ItemTemplate must be
                 // set before calling this directly.
-                var tpl = (ViewCell)ItemTemplate.CreateContent();
+                var cell = (ViewCell)ItemTemplate.CreateContent();
 
-                tpl.View.BindingContext = item;
+                cell.View.BindingContext = item;
 
-                tpl.View.GestureRecognizers.Add(new TapGestureRecognizer
+                cell.View.GestureRecognizers.Add(new TapGestureRecognizer
                 {
                     Command = new Command(() =>
                     {
@@ -99,7 +99,7 @@ namespace waste.chemicals.inspection.app.Controls
                     })
                 });
 
-                Children.Add(tpl.View);
+                Children.Add(cell.View);
             }
 
             // An empty list raises no LastChildAdded, and Last() would throw with no children.

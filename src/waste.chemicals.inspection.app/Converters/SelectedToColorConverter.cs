@@ -15,12 +15,12 @@ namespace waste.chemicals.inspection.app.Converters
 
             if (value == null)
             {
-                return (Color)new ColorTypeConverter().ConvertFromInvariantString(colors[0]);
+                return new ColorTypeConverter().ConvertFromInvariantString(colors[0]);
             }
 
             return (bool) value ? 
-                (Color)new ColorTypeConverter().ConvertFromInvariantString(colors[2]) : 
-                (Color)new ColorTypeConverter().ConvertFromInvariantString(colors[1]);
+                new ColorTypeConverter().ConvertFromInvariantString(colors[2]) : 
+                new ColorTypeConverter().ConvertFromInvariantString(colors[1]);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

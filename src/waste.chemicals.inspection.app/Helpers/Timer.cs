@@ -22,8 +22,8 @@ namespace waste.chemicals.inspection.app.Helpers
 
                 while (true)
                 {
-                    // Checked once per tick, so a callback can still start up to one period after
-                    // Dispose.
+                    // Checked once per tick, so after Dispose the loop may wait up to one period
+                    // before it stops, but it starts no further callback.
                     if (IsCancellationRequested)
                         break;
 

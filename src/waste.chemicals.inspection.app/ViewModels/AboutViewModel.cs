@@ -16,7 +16,7 @@ namespace waste.chemicals.inspection.app.ViewModels
             Version = AppInfo.VersionString;
         }
         /// <summary>
-        /// Settable, though the shown code only assigns it here.
+        /// Settable, though only the constructor assigns it.
         /// </summary>
         public string Version { get; set; }
         public string BelraVelWebsite=> "<p><a href='http://www.belravel.org'>www.belravel.org</a></p>";

@@ -65,18 +65,18 @@ namespace waste.chemicals.inspection.app.ViewModels
                 {
                     // Copies the loop index because the lambdas passed to OnUiThread may run after
                     // i has moved on; capturing i could read past the last category.
-                    var t = i;
+                    var categoryIndex = i;
 
                     // Marks each category busy on its own, so a page can show progress for each
                     // tab while the other categories are still loading.
-                    OnUiThread(() => Items[t].IsBusy = true);
+                    OnUiThread(() => Items[categoryIndex].IsBusy = true);
 
                     var categoryContents = new List<Content>();
 
                     // A category with no Content element still gets an empty list, not null.
-                    if (_dataFlow.Category[t].Content != null)
+                    if (_dataFlow.Category[categoryIndex].Content != null)
                     {
-                        foreach (var d in _dataFlow.Category[t].Content)
+                        foreach (var d in _dataFlow.Category[categoryIndex].Content)
                         {
                             var images = new List<ImageItem>();
 
@@ -99,15 +99,15 @@ namespace waste.chemicals.inspection.app.ViewModels
 
                     // Assigns a new list instead of adding to an existing one, so the view gets
                     // the whole set in a single change.
-                    OnUiThread(() => Items[t].Contents = categoryContents);
+                    OnUiThread(() => Items[categoryIndex].Contents = categoryContents);
 
                     // Categories with no sections keep whatever Items the FlowViewModel started
                     // with.
-                    if (_dataFlow.Category[t].Section != null)
+                    if (_dataFlow.Category[categoryIndex].Section != null)
                     {
                         var sections = new List<FlowItem>();
 
-                        foreach (var s in _dataFlow.Category[t].Section)
+                        foreach (var s in _dataFlow.Category[categoryIndex].Section)
                         {
                             var documents = new List<Document>();
 
@@ -157,13 +157,13 @@ namespace waste.chemicals.inspection.app.ViewModels
 
                             if (s.Item != null)
                             {
-                                foreach (var t1 in s.Item)
+                                foreach (var item in s.Item)
                                 {
                                     var documentItems = new List<Document>();
 
-                                    if (t1.Doc != null)
+                                    if (item.Doc != null)
                                     {
-                                        documentItems.AddRange(t1.Doc.Select(doc => new Document
+                                        documentItems.AddRange(item.Doc.Select(doc => new Document
                                         {
                                             Id = doc.Id, 
                                             Type = doc.Type, 
@@ -173,9 +173,9 @@ namespace waste.chemicals.inspection.app.ViewModels
 
                                     var itemContents = new List<Content>();
 
-                                    if (t1.Content != null)
+                                    if (item.Content != null)
                                     {
-                                        foreach (var c in t1.Content)
+                                        foreach (var c in item.Content)
                                         {
                                             var images = new List<ImageItem>();
 
@@ -198,7 +198,7 @@ namespace waste.chemicals.inspection.app.ViewModels
 
                                     var flowItem = new FlowItem
                                     {
-                                        Header = t1.Title,
+                                        Header = item.Title,
                                         Contents = itemContents,
                                         Documents = documentItems
                                     };
@@ -210,10 +210,10 @@ namespace waste.chemicals.inspection.app.ViewModels
                             sections.Add(sectionFlowItem);
                         }
 
-                        OnUiThread(() => Items[t].Items = sections);
+                        OnUiThread(() => Items[categoryIndex].Items = sections);
                     }
 
-                    OnUiThread(() => Items[t].IsBusy = false);
+                    OnUiThread(() => Items[categoryIndex].IsBusy = false);
                 }
 
                 // Set on the worker thread after the UI updates have only been queued, so it can

@@ -29,7 +29,7 @@ namespace waste.chemicals.inspection.app.ViewModels
 
                 var items = new List<CharacteristicItem>(characteristics.Item.Length);
                 // One flat list of every label image, ADR first and then IMDG for each entry,
-                // probably for a gallery across all characteristics.
+                // which the Symbols tab lists.
                 var images = new List<ImageItem>();
 
                 foreach (var c in characteristics.Item)

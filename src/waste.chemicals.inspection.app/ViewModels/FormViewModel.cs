@@ -16,22 +16,22 @@ namespace waste.chemicals.inspection.app.ViewModels
             Questions = new ObservableCollection<QuestionViewModel>();
         }
 
-        private void OptionSelected(QuestionOptionViewModel e)
+        private void OptionSelected(QuestionOptionViewModel option)
         {
             // Answers are handled as single choice: the picked option is set and every other
             // option of the same question is cleared by comparing text.
-            e.IsSelected = true;
+            option.IsSelected = true;
             // reset other options in the same question
-            foreach (var opt in Questions.First(q => q.Data.Id == e.Id).Options)
+            foreach (var opt in Questions.First(q => q.Data.Id == option.Id).Options)
             {
-                if (opt.Data.Text != e.Data.Text)
+                if (opt.Data.Text != option.Data.Text)
                 {
                     opt.IsSelected = false;
                 }
             }
 
             // hide other questions
-            foreach (var q in Questions.Where(q => q.Data == null || q.Data != null & q.Data.Id > e.Id).ToList())
+            foreach (var q in Questions.Where(q => q.Data == null || q.Data != null & q.Data.Id > option.Id).ToList())
             {
                 q.IsVisible = false;
                 // reset options to create bindings in case user returned back to question to change answer
@@ -43,16 +43,15 @@ namespace waste.chemicals.inspection.app.ViewModels
                 }
             }
 
-            if (e.Data.IsAnswer)
+            if (option.Data.IsAnswer)
             {
                 OnUiThread(() =>
                 {
                     var html = string.Empty;
-                    if (!string.IsNullOrWhiteSpace(e.Data.Link))
+                    if (!string.IsNullOrWhiteSpace(option.Data.Link))
                     {
-                        var indexOfSeparator = e.Data.Link.IndexOf("|", System.StringComparison.Ordinal);
-                        var linkLength = e.Data.Link.Length;
-                        html = $"<p><a href='{e.Data.Link.Substring(indexOfSeparator, linkLength - indexOfSeparator)}'>{e.Data.Link.Substring(0, indexOfSeparator)}</a></p>";
+                        var indexOfSeparator = option.Data.Link.IndexOf("|", System.StringComparison.Ordinal);
+                        html = $"<p><a href='{option.Data.Link.Substring(indexOfSeparator, option.Data.Link.Length - indexOfSeparator)}'>{option.Data.Link.Substring(0, indexOfSeparator)}</a></p>";
                         // The url slice keeps the separator at its start, and removing it here
                         // leaves the href clean.
                         html = html.Replace("|", null);
@@ -62,17 +61,17 @@ namespace waste.chemicals.inspection.app.ViewModels
                     {
                         IsVisible = true,
                         IsAnswer = true,
-                        Answer = e.Data.Value.Trim(),
+                        Answer = option.Data.Value.Trim(),
                         Link = html,
-                        HasLink = !string.IsNullOrWhiteSpace(e.Data.Link),
-                        HasDocuments = e.Data.HasDocuments,
-                        Documents = e.Data.Documents
+                        HasLink = !string.IsNullOrWhiteSpace(option.Data.Link),
+                        HasDocuments = option.Data.HasDocuments,
+                        Documents = option.Data.Documents
                     });
                 });
                 return;
             }
 
-            NextQuestion(e.Data.Next);
+            NextQuestion(option.Data.Next);
         }
 
         public void Load()

@@ -21,7 +21,7 @@ namespace waste.chemicals.inspection.app.ViewModels
         /// Builds one shortcut per category in the resource, and Index is the category's position,
         /// which the flow page uses to open that category.
         /// </summary>
-        private static IList<ShortCut> GetData(string resource, Type shortCut)
+        private static IList<ShortCut> GetData(string resource, Type pageType)
         {
             var data = AppService.GetResourceData<DataFlow>(resource);
             var index = 0;
@@ -30,12 +30,12 @@ namespace waste.chemicals.inspection.app.ViewModels
 
             foreach (var category in data.Category)
             {
-                var vm = new ShortCut(shortCut)
+                var shortCut = new ShortCut(pageType)
                 {
                     Header = category.Title,
                     Index = index
                 };
-                list.Add(vm);
+                list.Add(shortCut);
 
                 index++;
             }
@@ -100,17 +100,17 @@ namespace waste.chemicals.inspection.app.ViewModels
 
     public class ShortCut
     {
-        private readonly Type _page;
+        private readonly Type _pageType;
 
-        public ShortCut(Type page)
+        public ShortCut(Type pageType)
         {
-            _page = page;
+            _pageType = pageType;
             ActionCommand = new Command(GoTo);
         }
 
         private async void GoTo()
         {
-            var page = (Page)Activator.CreateInstance(_page);
+            var page = (Page)Activator.CreateInstance(_pageType);
             // Index is passed by reflection, so any page type that has a settable Index property
             // receives it, and one without it opens with the property untouched.
             page.GetType().GetRuntimeProperty("Index")?.SetValue(page, Index);
