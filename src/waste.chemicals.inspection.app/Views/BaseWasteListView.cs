@@ -8,8 +8,8 @@ using System.Runtime.CompilerServices;
 namespace waste.chemicals.inspection.app.Views
 {
     /// <summary>
-    /// Fixes the detail page's view model type to WasteListViewModel, so WasteListView can set
-    /// ViewModel.Data before being pushed.
+    /// Fixes the detail page's view model type to WasteListViewModel, so WasteListsView can set
+    /// its ViewModel.Data before pushing it.
     /// </summary>
     public class BaseWasteListView : GenericContentPage<WasteListViewModel>
     {

@@ -43,7 +43,7 @@ namespace waste.chemicals.inspection.app.Views
         {
             // Runs only on UWP; after a 150 ms delay it adds and removes a toolbar item, leaving
             // the toolbar as it was.
-            if (!(Device.RuntimePlatform.Equals("UWP")))
+            if (!Device.RuntimePlatform.Equals(Device.UWP))
                 return;
 
             await Task.Delay(150);
@@ -55,14 +55,14 @@ namespace waste.chemicals.inspection.app.Views
 
         private void OnAdrDoubleTapped(object sender, EventArgs e)
         {
-            // ImageView reads these static values when it is built, so set them before creating
-            // the page.
+            // ImageView reads these static values when it appears, so set them before showing the
+            // page.
             ImageView.Images = ViewModel.ItemData.AdrImages;
             if (ImageView.Images == null)
                 return;
 
             // The carousel position indexes the same AdrImages list the carousel shows.
-            ImageView.ImageIndex = CarouselControl.Position;
+            ImageView.ImageIndex = AdrCarouselControl.Position;
             var nav = new NavigationPage(new ImageView())
                         {BarTextColor = Color.White};
             Navigation.PushModalAsync(nav);
@@ -74,7 +74,7 @@ namespace waste.chemicals.inspection.app.Views
             if (ImageView.Images == null)
                 return;
 
-            ImageView.ImageIndex = CarouselControl2.Position;
+            ImageView.ImageIndex = ImdgCarouselControl.Position;
             var nav = new NavigationPage(new ImageView())
             { BarTextColor = Color.White };
             Navigation.PushModalAsync(nav);

@@ -14,7 +14,7 @@ namespace waste.chemicals.inspection.app.Views
         {
             InitializeComponent ();
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
                 this.BarTextColor = Color.Gray;
         }
 

@@ -58,7 +58,7 @@ namespace waste.chemicals.inspection.app.Views
             return true;
         }
 
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void OnSearchBarPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Check property name is correct
             if (e.PropertyName != "IsVisible")

@@ -42,7 +42,7 @@ namespace waste.chemicals.inspection.app.Views
             ViewModel.SearchCommand.Execute(null);
         }
 
-        private void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void OnSearchBarPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (e.PropertyName != nameof(IsVisible))
             {

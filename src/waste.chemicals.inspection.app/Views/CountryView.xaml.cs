@@ -53,8 +53,8 @@ namespace waste.chemicals.inspection.app.Views
         {
             foreach (var item in this.ViewModel.Items)
             {
-                var page = default(CountryListView);
-                if (Device.RuntimePlatform != "UWP")
+                CountryListView page = null;
+                if (Device.RuntimePlatform != Device.UWP)
                 {
                     page = new CountryListView
                     {
@@ -66,7 +66,7 @@ namespace waste.chemicals.inspection.app.Views
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     // On UWP the page is created on the main thread.
-                    if (Device.RuntimePlatform == "UWP")
+                    if (Device.RuntimePlatform == Device.UWP)
                     {
                         page = new CountryListView
                         {

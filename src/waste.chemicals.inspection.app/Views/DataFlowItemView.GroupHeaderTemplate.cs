@@ -39,7 +39,7 @@ namespace waste.chemicals.inspection.app.Views
                 {
                     HorizontalOptions = LayoutOptions.FillAndExpand
                 };
-                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
                 // The fixed 40-unit column keeps the arrow aligned across headers. The star column
                 // gives the title whatever width remains.
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(40) });

@@ -30,7 +30,7 @@ namespace waste.chemicals.inspection.app.Views {
             CustomImage image = new CustomImage();
             image.Margin = new Thickness(0d, 0d, 0d, 24d);
             image.Aspect = Aspect.AspectFill;
-            image.DoubleTapped += new EventHandler(OnDoubleTapped);
+            image.DoubleTapped += OnDoubleTapped;
             image.DownsampleWidth = 200d;
             image.HorizontalOptions = LayoutOptions.FillAndExpand;
             image.SetBinding(CachedImage.SourceProperty, "Source");

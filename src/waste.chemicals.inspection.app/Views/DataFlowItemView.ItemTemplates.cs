@@ -64,8 +64,7 @@ namespace waste.chemicals.inspection.app.Views
                 // The converter is looked up in page resources first and then application
                 // resources. If neither holds the key, the binding gets a null converter and the
                 // raw type value is used.
-                var converter = (IValueConverter)FindResourceOrNull("DocTypeToImageConverter");
-                icon.SetBinding(Image.SourceProperty, new Binding("Type", converter: converter));
+                icon.SetBinding(Image.SourceProperty, new Binding("Type", converter: (IValueConverter)FindResourceOrNull("DocTypeToImageConverter")));
                 layout.Children.Add(icon);
 
                 var title = new Label

@@ -76,13 +76,13 @@ namespace waste.chemicals.inspection.app.Views
 
             // Climbs two levels above the picker and takes the first StackLayoutList below there;
             // First throws if that subtree has none.
-            var layout = ((Element)picker).Parent.Parent.Descendants().Where(d => d is StackLayoutList).Cast<StackLayoutList>().First();
+            var layout = picker.Parent.Parent.Descendants().OfType<StackLayoutList>().First();
 
             foreach (var child in layout.Children)
             {
                 // Sections are matched by comparing each child's Content.Id with the picker's
                 // selected string.
-                if ((((BindableObject)child).BindingContext as Content)?.Id != picker.SelectedItem as string) continue;
+                if ((child.BindingContext as Content)?.Id != picker.SelectedItem as string) continue;
 
                 MainScroll.ScrollToAsync(child, ScrollToPosition.Center, true);
                 // Only the first matching section is scrolled to.
@@ -110,7 +110,7 @@ namespace waste.chemicals.inspection.app.Views
             if (ImageView.Images == null) return;
 
             // IndexOf gives -1 when the tapped item is not in the list.
-            ImageView.ImageIndex = ImageView.Images.IndexOf(((BindableObject)image).BindingContext as ImageItem);
+            ImageView.ImageIndex = ImageView.Images.IndexOf(image.BindingContext as ImageItem);
 
             var page = new NavigationPage(new ImageView())
             {

@@ -86,7 +86,7 @@ namespace waste.chemicals.inspection.app.Views
         /// which leaves the toolbar unchanged but makes it update.
         /// </summary>
         private async void ForceUwpUpdate() {
-            if (!Device.RuntimePlatform.Equals("UWP")) return;
+            if (!Device.RuntimePlatform.Equals(Device.UWP)) return;
             await Task.Delay(150);
 
             ToolbarItem tb = new ToolbarItem();
@@ -95,17 +95,16 @@ namespace waste.chemicals.inspection.app.Views
         }
 
         private void OnDoubleTapped(object sender, System.EventArgs e) {
-            if (!(sender is CustomImage item)) return;
+            if (!(sender is CustomImage image)) return;
 
-            ImageView.Images = item.Tag as IList<ImageItem>;
+            ImageView.Images = image.Tag as IList<ImageItem>;
             if (ImageView.Images == null) return;
 
-            // ImageView reads these static values when it is built, so they are set first. If the
+            // ImageView reads these static values when it appears, so they are set first. If the
             // tapped image isn't in the list, the index is -1.
-            ImageView.ImageIndex = ImageView.Images.IndexOf(item.BindingContext as ImageItem);
+            ImageView.ImageIndex = ImageView.Images.IndexOf(image.BindingContext as ImageItem);
 
-            ImageView page = new ImageView();
-            NavigationPage navPage = new NavigationPage(page) {BarTextColor = Color.White};
+            var navPage = new NavigationPage(new ImageView()) {BarTextColor = Color.White};
 
             Navigation.PushModalAsync(navPage, true);
         }

@@ -39,9 +39,9 @@ namespace waste.chemicals.inspection.app.Views
             ViewModel.Initialize();
         }
 
-        void GridOnSizeChanged(object sender, EventArgs e)
+        void PageOnSizeChanged(object sender, EventArgs e)
         {
-            // Called with no section, so this only resizes rows and toggles nothing.
+            // Called with no section: resizes the rows and closes any open section.
             DrawRows();
         }
 
@@ -117,12 +117,12 @@ namespace waste.chemicals.inspection.app.Views
                         d =>
                         {
                             _animationBusy = true;
-                            PopsLIst.HeightRequest = d;
-                            PopsLIst.IsVisible = PopsLIst.HeightRequest > 0;
+                            PopsList.HeightRequest = d;
+                            PopsList.IsVisible = PopsList.HeightRequest > 0;
                             Row3.Height = new GridLength(rowSize + d);
                         },
-                        _popsExpanded ? 0 : ViewModel.PopsItems.Count * PopsLIst.RowHeight,
-                        _popsExpanded ? ViewModel.PopsItems.Count * PopsLIst.RowHeight : 0,
+                        _popsExpanded ? 0 : ViewModel.PopsItems.Count * PopsList.RowHeight,
+                        _popsExpanded ? ViewModel.PopsItems.Count * PopsList.RowHeight : 0,
                         Easing.CubicIn)
                         .Commit(this, "pops", 16, 150, null, async (d, b) =>
                         {
@@ -209,12 +209,12 @@ namespace waste.chemicals.inspection.app.Views
                         d =>
                         {
                             _animationBusy = true;
-                            PopsLIst.HeightRequest = d;
-                            PopsLIst.IsVisible = PopsLIst.HeightRequest > 0;
+                            PopsList.HeightRequest = d;
+                            PopsList.IsVisible = PopsList.HeightRequest > 0;
                             Row3.Height = new GridLength(rowSize + d);
                         },
-                        _popsExpanded ? 0 : ViewModel.PopsItems.Count * PopsLIst.RowHeight,
-                        _popsExpanded ? ViewModel.PopsItems.Count * PopsLIst.RowHeight : 0,
+                        _popsExpanded ? 0 : ViewModel.PopsItems.Count * PopsList.RowHeight,
+                        _popsExpanded ? ViewModel.PopsItems.Count * PopsList.RowHeight : 0,
                         Easing.CubicIn)
                     .Commit(this, "pops", 16, 150, null, (d, b) =>
                     {

@@ -55,9 +55,9 @@ namespace waste.chemicals.inspection.app.Views
 
             await Task.Delay(150);
 
-            var cachedItems = new ToolbarItem();
-            ToolbarItems.Add(cachedItems);
-            ToolbarItems.Remove(cachedItems);
+            var item = new ToolbarItem();
+            ToolbarItems.Add(item);
+            ToolbarItems.Remove(item);
         }
     }
 

@@ -66,7 +66,7 @@ namespace waste.chemicals.inspection.app.Views
             ViewModel.SearchCommand.Execute(null);
         }
 
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void OnSearchBarPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName != "IsVisible")
                 return;

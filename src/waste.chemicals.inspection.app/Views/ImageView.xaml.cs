@@ -36,7 +36,7 @@ namespace waste.chemicals.inspection.app.Views
             Navigation.PopModalAsync(true);
         }
 
-        void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        void OnCarouselPropertyChanged(object sender, PropertyChangedEventArgs e)
         { 
             // Only Position changes update the title.
             if (!e.PropertyName.Equals("Position"))

@@ -30,7 +30,7 @@ namespace waste.chemicals.inspection.app.Views
 
             // Subscriptions live only while the menu is visible; OnDisappearing removes both, so
             // messages sent while hidden change nothing.
-            MessagingCenter.Subscribe<Xamarin.Forms.Page>(this, "OnAppearing", OnAppearing);
+            MessagingCenter.Subscribe<Xamarin.Forms.Page>(this, "OnAppearing", OnPageAppearing);
 
             MessagingCenter.Subscribe<Models.MenuItem>(this, "SeperatorMenu", OnSeperatorMenu);
         }
@@ -49,7 +49,7 @@ namespace waste.chemicals.inspection.app.Views
             base.OnDisappearing();
         }
 
-        void OnAppearing(Xamarin.Forms.Page page)
+        void OnPageAppearing(Xamarin.Forms.Page page)
         {
             // Pages without a menu entry yield null, which clears the highlight rather than
             // leaving a stale one.

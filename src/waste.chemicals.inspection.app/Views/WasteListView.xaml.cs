@@ -102,7 +102,7 @@ namespace waste.chemicals.inspection.app.Views
         }
 
         // ReSharper disable once UnusedParameter.Local
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void OnSearchBarPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName != nameof(SearchBar.IsVisible))
             {

@@ -20,7 +20,7 @@ namespace waste.chemicals.inspection.app.Views
         // close view
         void CloseOnClicked(object sender, EventArgs e)
         {
-            // close the imageview and return to main page
+            // close this page
             Navigation.PopModalAsync(true);
         }
 

@@ -58,9 +58,9 @@ namespace waste.chemicals.inspection.app.Views
             ImageView.ImageIndex = ImageView.Images.IndexOf(ImageView.Images.First(i => i.Source.Equals(image.BindingContext)));
 
             // Images and index are set before the page is created.
-            var view = new NavigationPage(new ImageView()) { BarTextColor = Color.White };
+            var page = new NavigationPage(new ImageView()) { BarTextColor = Color.White };
 
-            Navigation.PushModalAsync(view);
+            Navigation.PushModalAsync(page);
         }
     }
 }

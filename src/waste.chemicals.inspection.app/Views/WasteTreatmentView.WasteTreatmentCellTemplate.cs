@@ -54,7 +54,7 @@ namespace waste.chemicals.inspection.app.Views
                             VerticalOptions = LayoutOptions.CenterAndExpand,
                             ColumnDefinitions =
                             {
-                                new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) },
+                                new ColumnDefinition() { Width = GridLength.Star },
                                 new ColumnDefinition() { Width = new GridLength(40) }
                             },
                             Children =

@@ -11,7 +11,7 @@ namespace waste.chemicals.inspection.app.Views
             InitializeComponent();
             InitializeTabs();
             // Only iOS gets gray tab text; other platforms keep the default.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 BarTextColor = Color.Gray;
             }
