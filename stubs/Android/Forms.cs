@@ -126,14 +126,14 @@ namespace Xamarin.Forms.Platform.Android
             application.ModalPopping += (s, e) => Disappear(e.Modal);
             application.ModalPopped += (s, e) => Appear(Top(application));
             // As the renderers would, scrolls requested of any scroll view finish at once.
-            application.DescendantAdded += (s, e) => Scrolls(e.Element);
+            application.DescendantAdded += (s, e) => FinishScrollsAtOnce(e.Element);
             foreach (var element in application.Descendants())
-                Scrolls(element);
+                FinishScrollsAtOnce(element);
             application.SendStart();
             Appear(application.MainPage);
         }
 
-        static void Scrolls(Element element)
+        static void FinishScrollsAtOnce(Element element)
         {
             if (element is ScrollView scroll)
                 scroll.ScrollToRequested += (s, e) => ((IScrollViewController)s).SendScrollFinished();

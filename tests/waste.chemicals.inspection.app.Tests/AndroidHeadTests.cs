@@ -62,7 +62,7 @@ namespace waste.chemicals.inspection.app.Tests
             Accordion.SectionView Section() => tab.Descendants().OfType<Accordion.SectionView>()
                 .FirstOrDefault(s => ((FlowItem)s.BindingContext).Header == "Documents to check");
             await Phone.Until(() => Section() != null);
-            var header = (View)Section().Children[0];
+            var header = Section().Children[0];
             ((TapGestureRecognizer)header.GestureRecognizers[0]).SendTapped(header);
             var row = Section().Descendants().OfType<StackLayoutList>().SelectMany(l => l.Children)
                 .First(r => (r.BindingContext as Document)?.Id == "basel_convention.pdf");

@@ -34,7 +34,7 @@ namespace waste.chemicals.inspection.app.Tests
             await Phone.Until(() => items.GetValue(tab.BindingContext) != before);
         }
 
-        // Job 1: Home's Contacts label and the menu open the contacts; a country opens to its
+        // Home's Contacts label and the menu open the contacts; a country opens to its
         // EA and customs contacts, and a tapped address opens in the mail app or the browser.
         [Fact]
         public async Task ContactsOpenByCountryWithTheirAddresses()
@@ -69,7 +69,7 @@ namespace waste.chemicals.inspection.app.Tests
             Phone.OpenFromMenu<ContactsView>(root, "Contacts");
         }
 
-        // Job 2: a tab per list with its countries in name order; the search narrows the tab,
+        // A tab per list with its countries in name order; the search narrows the tab,
         // shows the empty state when nothing matches, and Back closes the search bars first.
         [Fact]
         public async Task CountriesTabsSearchAndBack()
@@ -99,7 +99,7 @@ namespace waste.chemicals.inspection.app.Tests
             await Phone.Until(() => Current(root) is HomeView);
         }
 
-        // Job 3: a tab per document category; the search narrows by title; a chosen document
+        // A tab per document category; the search narrows by title; a chosen document
         // opens in the phone's PDF viewer.
         [Fact]
         public async Task DocumentsTabsSearchAndOpen()

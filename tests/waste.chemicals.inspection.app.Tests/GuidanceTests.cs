@@ -38,7 +38,7 @@ namespace waste.chemicals.inspection.app.Tests
         static Accordion.SectionView OpenSection(Element page, string header)
         {
             var section = All<Accordion.SectionView>(page).First(s => ((FlowItem)s.BindingContext).Header == header);
-            Phone.Tap((View)section.Children[0]);
+            Phone.Tap(section.Children[0]);
             return section;
         }
 

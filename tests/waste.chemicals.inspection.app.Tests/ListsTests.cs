@@ -1,4 +1,4 @@
-// Issue 4: the chemicals, HS codes, POPs and hazard characteristics lists, opened from the menu.
+// The chemicals, HS codes, POPs and hazard characteristics lists, opened from the menu.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -20,8 +20,8 @@ namespace waste.chemicals.inspection.app.Tests
         // Opens an accordion section by tapping its header; gives the section's content.
         static View Open(Accordion.SectionView section)
         {
-            Phone.Tap((View)section.Children[0]);
-            return (View)section.Children[0];
+            Phone.Tap(section.Children[0]);
+            return section.Children[0];
         }
 
         static IList<string> Texts(Element view) =>
@@ -34,7 +34,7 @@ namespace waste.chemicals.inspection.app.Tests
             return accordion.Children.Cast<Accordion.SectionView>().ToList();
         }
 
-        // Job 1: the lists page shows each list; a chosen list opens titled with its id, its header
+        // The lists page shows each list; a chosen list opens titled with its id, its header
         // text and entries; the search narrows them; an entry and the header open their details.
         [Fact]
         public async Task WasteListsOpenWithHeaderEntriesSearchAndDetails()
@@ -88,7 +88,7 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.False(plain.FindByName<Grid>("HeaderGrid").IsVisible);
         }
 
-        // Job 2: a Basel and a WSR tab, each an accordion of code groups whose codes show with
+        // A Basel and a WSR tab, each an accordion of code groups whose codes show with
         // their operations.
         [Fact]
         public async Task TreatmentCodesOpenByGroupInBaselAndWsrTabs()
@@ -106,7 +106,7 @@ namespace waste.chemicals.inspection.app.Tests
                 Texts(Open(basel[0])));
         }
 
-        // Job 3: each stream shows its images, codes and note where it has them; the look icon
+        // Each stream shows its images, codes and note where it has them; the look icon
         // opens its detail with the reader's font sizes; a double tap opens the image viewer at
         // the tapped image.
         [Fact]
@@ -123,7 +123,7 @@ namespace waste.chemicals.inspection.app.Tests
                 Texts(batteries));
             var carousel = batteries.Descendants().OfType<CarouselViewControl>().Single();
             carousel.Position = 1;
-            Phone.Tap((View)carousel.Content, 2);
+            Phone.Tap(carousel.Content, 2);
             Assert.IsType<ImageView>(Phone.Modal);
             Assert.Equal(1, ImageView.ImageIndex);
             Assert.Equal(new[] { "lead_acid_batteries_1.png", "lead_acid_batteries_2.png" }, ImageView.Images.Select(i => i.Source));
@@ -149,7 +149,7 @@ namespace waste.chemicals.inspection.app.Tests
             Phone.Click(eye, "Font size");
         }
 
-        // Job 4: About shows the version of the app and its links.
+        // About shows the version of the app and its links.
         [Fact]
         public async Task AboutShowsVersionAndLinks()
         {
@@ -162,7 +162,7 @@ namespace waste.chemicals.inspection.app.Tests
             Assert.All(links, l => Assert.Contains("<a href=", l));
         }
 
-        // Job 5: every page of the app has a menu entry that opens it, and the menu highlights
+        // Every page of the app has a menu entry that opens it, and the menu highlights
         // the page shown, none for a page it has no entry for.
         [Fact]
         public async Task MenuOpensEveryPageAndHighlightsTheOneShown()

@@ -25,8 +25,8 @@ namespace waste.chemicals.inspection.app.Droid.Controls
                 {
                     // LocalStyle names a drawable by its lowercased resource name; GetIdentifier
                     // returns 0 when no such drawable exists.
-                    var localStyle = Resources.GetIdentifier(element.LocalStyle.ToLower(), "drawable", Context.PackageName);
-                    Control.SetSelector(localStyle); //UI Specific code for Android here
+                    var selectorId = Resources.GetIdentifier(element.LocalStyle.ToLower(), "drawable", Context.PackageName);
+                    Control.SetSelector(selectorId); //UI Specific code for Android here
                 }
 
                 Control.VerticalScrollBarEnabled = element.VerticalScrollBarIsVisible;

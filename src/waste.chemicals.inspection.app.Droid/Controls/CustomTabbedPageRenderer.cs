@@ -23,10 +23,9 @@ namespace waste.chemicals.inspection.app.Droid.Controls
                 // Assumes the tab strip is the second child of this renderer's layout; the cast
                 // throws if it is not.
                 var tabLayout = (global::Android.Support.Design.Widget.TabLayout)GetChildAt(1);
-                Handler handler = new Handler();
                 // The callback runs 200 ms later on this thread's looper, so the null checks and
                 // page lookup reflect the state at that time.
-                handler.PostDelayed(() =>
+                new Handler().PostDelayed(() =>
                 {
                     if (_tabbedPage == null || tabLayout == null)
                         return;

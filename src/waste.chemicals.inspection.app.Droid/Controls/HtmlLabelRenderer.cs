@@ -36,7 +36,7 @@ namespace waste.chemicals.inspection.app.Droid.Controls
 
             if (Control == null) return;
 
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24)
+            if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.N)
             {
                 // From API 24 the framework renders ul and li itself, so renaming them to unknown
                 // tags routes lists to HtmlTagHandler instead. Writing Text back raises a property
@@ -46,7 +46,7 @@ namespace waste.chemicals.inspection.app.Droid.Controls
             }
 
             // ModeLegacy keeps the pre-24 spacing between block elements.
-            var formattedText = (int) global::Android.OS.Build.VERSION.SdkInt >= 24 ? Html.FromHtml(Element.Text, FromHtmlOptions.ModeLegacy, null, new HtmlTagHandler()) : Html.FromHtml(Element.Text, null, new HtmlTagHandler());
+            var formattedText = global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.N ? Html.FromHtml(Element.Text, FromHtmlOptions.ModeLegacy, null, new HtmlTagHandler()) : Html.FromHtml(Element.Text, null, new HtmlTagHandler());
                          
             Control.Clickable = true;
             Control.MovementMethod = LinkMovementMethod.Instance;

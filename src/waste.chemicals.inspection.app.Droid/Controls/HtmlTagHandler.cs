@@ -48,7 +48,7 @@ namespace waste.chemicals.inspection.app.Droid.Controls
                 else if (tag.Equals("li") || tag.Equals("lix"))
                 {
                     // Each item starts on its own line unless output already ends with a newline.
-                    if (output.Length() > 0 && output.CharAt((int)output.Length() - 1) != '\n')
+                    if (output.Length() > 0 && output.CharAt(output.Length() - 1) != '\n')
                         output.Append("\n");
 
                     // An li must sit inside a list; Peek throws on an empty stack.
@@ -87,7 +87,7 @@ namespace waste.chemicals.inspection.app.Droid.Controls
                 {
                     if (_lists.Peek().Equals("ul") || _lists.Peek().Equals("ulx"))
                     {
-                        if (output.Length() > 0 && output.CharAt((int)output.Length() - 1) != '\n')
+                        if (output.Length() > 0 && output.CharAt(output.Length() - 1) != '\n')
                             output.Append("\n");
 
                         // Nested BulletSpans increases distance between bullet and text, so we must prevent it. 
@@ -105,14 +105,12 @@ namespace waste.chemicals.inspection.app.Droid.Controls
                             }
                         }
 
-                        BulletSpan newBullet = new MyBullet(indent);
-
                         // Margin is 20 per enclosing level: depth 1 gives 0, depth 3 gives 40.
-                        End(output, typeof(Ul), false, new LeadingMarginSpanStandard(ListItemIndent * (_lists.Count - 1)), newBullet);
+                        End(output, typeof(Ul), false, new LeadingMarginSpanStandard(ListItemIndent * (_lists.Count - 1)), new MyBullet(indent));
                     }
                     else if (_lists.Peek().Equals("ol"))
                     {
-                        if (output.Length() > 0 && output.CharAt((int)output.Length() - 1) != '\n')
+                        if (output.Length() > 0 && output.CharAt(output.Length() - 1) != '\n')
                             output.Append("\n");
 
                         // Example: depth 3 gives 40, minus 20 below, so 20.
@@ -148,11 +146,11 @@ namespace waste.chemicals.inspection.app.Droid.Controls
 
         private void End(IEditable output, Type kind, bool paragraphStyle, params Object[] replaces)
         {
-            var obj = GetLast(output, kind);
-            var where = output.GetSpanStart(obj);
+            var mark = GetLast(output, kind);
+            var where = output.GetSpanStart(mark);
             var len = output.Length();
 
-            output.RemoveSpan(obj);
+            output.RemoveSpan(mark);
 
             // An empty element only loses its mark; no styling spans are added.
             if (where != len)
@@ -175,18 +173,18 @@ namespace waste.chemicals.inspection.app.Droid.Controls
             }
         }
 
-        private static Object GetLast(IEditable Text, Type kind)
+        private static Object GetLast(IEditable text, Type kind)
         {
-            Object[] objs = Text.GetSpans(0, Text.Length(), Class.FromType(kind));
+            Object[] objs = text.GetSpans(0, text.Length(), Class.FromType(kind));
 
             if (objs.Length == 0)
                 return null;
 
-            // Scans from the end so nested marks of one kind close innermost first; finished spans
-            // are not MarkMark and are skipped.
+            // Scans from the end so nested marks of one kind close innermost first; End removes a
+            // mark when it closes, so the flag check only guards.
             for (int i = objs.Length; i > 0; i--)
             {
-                if (Text.GetSpanFlags(objs[i - 1]) == SpanTypes.MarkMark)
+                if (text.GetSpanFlags(objs[i - 1]) == SpanTypes.MarkMark)
                     return objs[i - 1];
             }
 

@@ -27,7 +27,7 @@ namespace waste.chemicals.inspection.app.Droid.Services
         {
             // Runtime permission checks exist only from API 23; on earlier versions the manifest
             // permissions are granted at install.
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 string[] PERMISSIONS = {
                     Manifest.Permission.ReadExternalStorage,
@@ -67,9 +67,9 @@ namespace waste.chemicals.inspection.app.Droid.Services
                 file.SetReadable(true);
                 // The authority must match a provider declared for this package as package name
                 // plus ".provider"; a mismatch throws into the outer catch.
-                Android.Net.Uri path = FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".provider", file);
+                Android.Net.Uri uri = FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".provider", file);
                 Intent intent = new Intent(Intent.ActionView);
-                intent.SetDataAndType(path, "application/pdf");
+                intent.SetDataAndType(uri, "application/pdf");
                 // NewTask is required because the start comes from the application context, not an
                 // activity; GrantReadUriPermission lets the viewer read the content URI.
                 intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.NewDocument | ActivityFlags.GrantReadUriPermission);
