@@ -62,11 +62,10 @@ namespace waste.chemicals.inspection.app.Views
             // left to toggle itself.
             CollapseOthers(rowSize, currentRow);
 
-            // currentRow is 1-based (1 waste to 4 safety); the default -1 gives -2, which matches
-            // no case.
-            switch (currentRow - 1)
+            // currentRow is 1-based (1 waste to 4 safety); the default -1 matches no case.
+            switch (currentRow)
             {
-                case 0:
+                case 1:
                     // The flag flips first, so tapping an open section animates it closed instead.
                     _wasteExpanded = !_wasteExpanded;
                     new Animation(
@@ -92,7 +91,7 @@ namespace waste.chemicals.inspection.app.Views
                             _animationBusy = false;
                         });
                     break;
-                case 1:
+                case 2:
                     _chemicalsExpanded = !_chemicalsExpanded;
                     new Animation(
                         d =>
@@ -111,7 +110,7 @@ namespace waste.chemicals.inspection.app.Views
                             _animationBusy = false;
                         });
                     break;
-                case 2:
+                case 3:
                     _popsExpanded = !_popsExpanded;
                     new Animation(
                         d =>
@@ -130,7 +129,7 @@ namespace waste.chemicals.inspection.app.Views
                             _animationBusy = false;
                         });
                     break;
-                case 3:
+                case 4:
                     _safetyExpanded = !_safetyExpanded;
                      new Animation(
                         d =>
